@@ -1,0 +1,10 @@
+/// <summary>
+/// Auto is 0, the default for an unset energy change.
+/// </summary>
+public enum AddEneryType
+{
+    Auto,
+    Eat,
+    LevelUp,
+    Cost,
+}

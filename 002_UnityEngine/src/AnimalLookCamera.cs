@@ -1,0 +1,70 @@
+using DG.Tweening;
+using UnityEngine;
+
+public class AnimalLookCamera : MonoBehaviour
+{
+    private Transform prefab;
+    private Transform showTran;
+    private SkinnedMeshRenderer skinnedMeshRenderer;
+
+    private string lastItemName;
+    void Awake()
+    {
+        prefab = this.transform.Find("Prefab");
+    }
+
+    public async void LoadShow(ActorDataItem actorDataItem)
+    {
+        // This is a substring test, not equality. A stored name that contains the new PrefabName
+        // counts as the same model, so only the equipped skin is swapped.
+        if (!string.IsNullOrEmpty(lastItemName) && lastItemName.Contains(actorDataItem.PrefabName))
+        {
+
+            var player = GameManager.Instance.Player.Actor as Actor_Player;
+            var itemDataModule = DataModuleManger.GetDataModule<ActorSkinDataModule>();
+            var skinData = itemDataModule.GetData(actorDataItem.ID, player.GetEquipSkinId);
+            if (skinData != null)
+            {
+                ChangSkin(skinData.DataTemp.TextureName);
+            }
+
+        }
+        else
+        {
+
+            // The new model is spawned under "Prefab" before the old one is despawned, so the view
+            // is never empty while loading.
+            Transform tran = await PoolManager.Spawn<Transform>(actorDataItem.ShowPrefab, "Prefabs/AnimalsShow/", Vector3.zero, prefab);
+            tran.localPosition = Vector3.zero;
+            tran.localRotation = Quaternion.identity;
+            tran.localScale = Vector3.one * actorDataItem.ShowPrefabScale;
+            lastItemName = actorDataItem.PrefabName;
+            if (showTran)
+            {
+                PoolManager.Despawn(showTran.gameObject);
+            }
+            showTran = tran;
+
+        }
+    }
+    /// <summary>
+    /// 替换皮肤
+    /// </summary>
+    /// <param name="skinName"></param>
+    public async void ChangSkin(string skinName)
+    {
+        Texture texture = await ResourcesManager.Load<Texture>(skinName, "Skin/", ".png");
+        // Takes the first SkinnedMeshRenderer anywhere under "Prefab". Reading .material gives
+        // this renderer its own material copy, so other users of the shared material are
+        // unaffected.
+        skinnedMeshRenderer = prefab.GetComponentInChildren<SkinnedMeshRenderer>();
+        skinnedMeshRenderer.material.SetTexture("_MainTex", texture);
+    }
+    public void SetRotate(Vector3 eulers)
+    {
+        // Rotates about world axes, so drag directions stay screen-aligned however the model is
+        // already turned.
+        prefab.Rotate(eulers, Space.World);
+    }
+
+}

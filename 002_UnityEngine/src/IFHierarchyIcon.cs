@@ -1,0 +1,7 @@
+/// <summary>
+/// Implementers need only a getter for this single string.
+/// </summary>
+public interface IFHierarchyIcon
+{
+    string EditorIconPath { get; }
+}
