@@ -7,4 +7,5 @@ public enum ActorType
 {
     Player,
     Enemy,
+    Character,
 }

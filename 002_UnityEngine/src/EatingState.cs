@@ -6,4 +6,5 @@ public enum EatingState
     Eating,
     Complete,
     Fail,
+    Work = Eating,
 }

@@ -2,6 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
+namespace CoroutineTasks;
+
 /// <summary>
 /// Wraps a TaskManager.TaskState, forwards Start, Stop, Pause and Unpause to it, and re-raises its
 /// Finished event.

@@ -79,7 +79,7 @@ public abstract class UIBase : MonoBase
     /// <summary>
     /// 关闭
     /// </summary>
-    protected virtual void Close(float time)
+    protected virtual void Close(float time = 0)
     {
         // A time of 0 closes at once: the object is deactivated and CloseCallBack runs before
         // Close returns.

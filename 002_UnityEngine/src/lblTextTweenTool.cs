@@ -44,7 +44,7 @@ public class lblTextTweenTool : MonoBehaviour
     {
     }
 
-    public void Play(string text, int index)
+    public void Play(string text, int index = 0)
     {
         lblText.text = text;
         for (int i = 0; i < tween.Length; i++)

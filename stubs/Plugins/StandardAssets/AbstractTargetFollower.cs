@@ -1,0 +1,9 @@
+// Stand-in of Standard Assets' AbstractTargetFollower: only the base the camera rig derives from.
+using UnityEngine;
+
+namespace UnityStandardAssets.Cameras
+{
+    public abstract class AbstractTargetFollower : MonoBehaviour
+    {
+    }
+}
