@@ -142,6 +142,8 @@ public class ActorSpawnPoint : MonoBehaviour
         for (int i = 0; i < listActor.Count; i++)
         {
             listActor[i].ActionOnDieEvent -= ActorOnActionOnDieEvent;
+            // Pooled when the scene changed; their culling task would show them in the next scene.
+            Destroy(listActor[i].gameObject);
         }
 
         listActor.Clear();

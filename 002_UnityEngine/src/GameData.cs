@@ -6,7 +6,8 @@ using UnityEngine;
 
 /// <summary>
 /// The player's saved progress: currencies, owned items, kill and eat counts, handbook claims,
-/// sign-in state and unlocked functions. Saved as JSON in PlayerPrefs "GameDataJson".
+/// sign-in state and unlocked functions. Saved as JSON in PlayerPrefs "GameDataJson", at once when the
+/// currencies change (nothing saves on quit).
 /// </summary>
 [JsonObject(MemberSerialization.OptIn)]
 public class GameData
@@ -36,12 +37,14 @@ public class GameData
     public void AddGold(int num)
     {
         Gold += num;
+        OnDeserializable();
         ActionOnGoldChanged?.Invoke(Gold);
     }
 
     public void OnAddSkillPoint(int num)
     {
         SkillPoint += num;
+        OnDeserializable();
         ActionOnSkillPointChange?.Invoke();
     }
 

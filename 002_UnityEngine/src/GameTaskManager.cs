@@ -19,6 +19,8 @@ public class GameTaskManager
     public event Action<int, int> ActionOnTaskValueChanged;
     public event Action ActionOnTaskChanged;
 
+    public Task_Item TaskData => DataModuleManger.localModelManager.GetTask_ItemModelInstance().GetElementById(taskId);
+
     public void Init()
     {
         SingletonMono<GameManager>.Instance.ActorManager.ActionOnActorDie += OnActorDie;
@@ -47,13 +49,17 @@ public class GameTaskManager
         }
         listTargetNow[id]++;
         ActionOnTaskValueChanged?.Invoke(id, listTargetNow[id]);
-        if (listTarget.Any(x => listTargetNow[x.Key] < x.Value))
+        if (listTarget.All(x => listTargetNow[x.Key] >= x.Value))
         {
-            return;
+            CompleteTask();
         }
+        OnSerializable();
+    }
 
+    private void CompleteTask()
+    {
         // 完成任务: ReawardID holds GameItemType ids, RewardNum the amounts
-        var task = DataModuleManger.localModelManager.GetTask_ItemModelInstance().GetElementById(taskId);
+        var task = TaskData;
         GameTool.SplitListInfo(task.ReawardID, ',', out List<int> rewardTypes);
         GameTool.SplitListInfo(task.RewardNum, ',', out List<int> rewardNums);
         var dicRes = new Dictionary<int, (int, int)>();

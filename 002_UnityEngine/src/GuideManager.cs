@@ -95,6 +95,7 @@ public class GuideManager
         listComplate.Add(id);
         ActionOnComplateGuide?.Invoke(id);
         SingletonMono<GameManager>.Instance.OnCheckFunctionUnlock(FunctionUnlockType.Guide, id);
-        SaveData();
+        // Saves the unlocked functions with the guide.
+        SingletonMono<GameManager>.Instance.SaveData();
     }
 }

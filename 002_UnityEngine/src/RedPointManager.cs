@@ -199,8 +199,8 @@ public class RedPointManager
     }
 
     /// <summary>
-    /// Checks handbook tasks with Achievement 0 that are not yet claimed and whose kill count has
-    /// reached the target.
+    /// Checks handbook tasks not yet claimed whose kill count (Achievement 0) or eat count
+    /// (Achievement 1) has reached the target.
     /// </summary>
     private void ActorManagerOnActionOnActorDie(ActorComponent actorComponent)
     {
@@ -209,7 +209,7 @@ public class RedPointManager
         {
             foreach (var task in book.listTaskData)
             {
-                if (task.Achievement == 0 && !SingletonMono<GameManager>.Instance.GameData.HasHandBookTask(book.DataTemp.ID, task.index) && SingletonMono<GameManager>.Instance.GameData.GetKillEnemyNum(book.DataTemp.ItemID) >= task.AchievementNum)
+                if (!SingletonMono<GameManager>.Instance.GameData.HasHandBookTask(book.DataTemp.ID, task.index) && (task.Achievement == 0 ? SingletonMono<GameManager>.Instance.GameData.GetKillEnemyNum(book.DataTemp.ItemID) : SingletonMono<GameManager>.Instance.GameData.GetEatEnemyNum(book.DataTemp.ItemID)) >= task.AchievementNum)
                 {
                     has = true;
                     // This break leaves only the inner loop, so the outer loop keeps scanning the
@@ -228,8 +228,7 @@ public class RedPointManager
     }
 
     /// <summary>
-    /// Checks handbook tasks with Achievement 1 instead; both handlers write the same HandBookHas,
-    /// so whichever runs last decides the flag.
+    /// The same check as the kill handler, so whichever of the two runs last gives the same flag.
     /// </summary>
     private void PlayerOnActionOnEatCountChangeEvent(ActorComponent actorComponent)
     {
@@ -238,7 +237,7 @@ public class RedPointManager
         {
             foreach (var task in book.listTaskData)
             {
-                if (task.Achievement == 1 && !SingletonMono<GameManager>.Instance.GameData.HasHandBookTask(book.DataTemp.ID, task.index) && SingletonMono<GameManager>.Instance.GameData.GetKillEnemyNum(book.DataTemp.ItemID) >= task.AchievementNum)
+                if (!SingletonMono<GameManager>.Instance.GameData.HasHandBookTask(book.DataTemp.ID, task.index) && (task.Achievement == 0 ? SingletonMono<GameManager>.Instance.GameData.GetKillEnemyNum(book.DataTemp.ItemID) : SingletonMono<GameManager>.Instance.GameData.GetEatEnemyNum(book.DataTemp.ItemID)) >= task.AchievementNum)
                 {
                     has = true;
                     break;

@@ -74,7 +74,7 @@ public class UIBtnSkillSlot : UIBase
     {
         if (SingletonMono<GameManager>.Instance.SkillManager.IsSlotOpened(slotId))
         {
-            if (SingletonMono<GameManager>.Instance.SkillManager.SlotEquipId(slotId) != 0)
+            if (SingletonMono<GameManager>.Instance.SkillManager.SlotEquipId(slotId) > 0)
             {
                 // The first callback disables the button and fills the slider. The second writes
                 // each progress amount into fillAmount. The last clears the fill and enables the
@@ -100,7 +100,7 @@ public class UIBtnSkillSlot : UIBase
                     PoolManager.Spawn("Jineng_Lengque", "Effect/", transform.position, SingleBase<UIManager>.getInstance.UIRoot);
                 });
             }
-            else if(SingletonMono<GameManager>.Instance.SkillManager.SlotEquipId(slotId) == 0)
+            else if(SingletonMono<GameManager>.Instance.SkillManager.SlotEquipId(slotId) <= 0)
             {
                 PopupBoxManager.ShowTip("请先装备技能！");
             }

@@ -233,7 +233,7 @@ public class UIGuideView : UIBase
                             if (_dataItem.DataTemp.IsForce == 1)
                             {
                                 // For forced steps, a release only advances the guide when the
-                                // raycast filter reports the tap as outside the hole.
+                                // raycast filter reports the tap as inside the hole.
                                 if (!isVaildRaycast)//没有盖在上面，执行下一步
                                 {
                                     SingletonMono<GameManager>.Instance.GuideManager.OnComplateStep();

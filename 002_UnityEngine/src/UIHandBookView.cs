@@ -116,6 +116,7 @@ public class UIHandBookView : UIBase
             var _atlas = await ResourcesManager.GetSpriteAtlas("UIHomeItem");
             picHomeItem.sprite = _atlas.GetSprite(data.AccessoriesItem.DataTemp.ShowPrefab);
             lblInfo.text = data.AccessoriesItem.DataTemp.ItemDes;
+            lblName.text = data.AccessoriesItem.DataTemp.ItemName;
             if (!SingletonMono<GameManager>.Instance.GameData.ContainsItemAccessories(data.DataTemp.ItemID))
             {
                 RefreshUIDefult();

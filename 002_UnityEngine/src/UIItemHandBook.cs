@@ -128,11 +128,11 @@ public class UIItemHandBook : UIBase
         }
 
         bool hasCanAchment = false;
-        // Stops at the first task not yet claimed whose AchievementNum the kill count for this
-        // ItemID reaches.
+        // Stops at the first task not yet claimed whose AchievementNum the kill count (Achievement 0)
+        // or eat count for this ItemID reaches.
         foreach (var item in itemData.listTaskData)
         {
-            if (!SingletonMono<GameManager>.Instance.GameData.HasHandBookTask(data.DataTemp.ID, item.index) && SingletonMono<GameManager>.Instance.GameData.GetKillEnemyNum(data.DataTemp.ItemID) >= item.AchievementNum )
+            if (!SingletonMono<GameManager>.Instance.GameData.HasHandBookTask(data.DataTemp.ID, item.index) && (item.Achievement == 0 ? SingletonMono<GameManager>.Instance.GameData.GetKillEnemyNum(data.DataTemp.ItemID) : SingletonMono<GameManager>.Instance.GameData.GetEatEnemyNum(data.DataTemp.ItemID)) >= item.AchievementNum )
             {
                 hasCanAchment = true ;
                 break;

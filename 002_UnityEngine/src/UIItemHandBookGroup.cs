@@ -28,11 +28,14 @@ public class UIItemHandBookGroup : FancyScrollRectCell<HandBookDataItem[], Fancy
     }
 
     public override void UpdateContent(HandBookDataItem[] itemData) {
-        // itemData may hold at most two entries. A shorter row leaves the second cell showing its
-        // previous content.
+        // itemData may hold at most two entries. The null that pads a short row hides its cell.
         for (int i = 0; i < itemData.Length; i++)
         {
-            itemArray[i].RefreshItem(itemData[i],Context.SelectedDoubleIndex == Index * 2 + i);
+            itemArray[i].gameObject.SetActive(itemData[i] != null);
+            if (itemData[i] != null)
+            {
+                itemArray[i].RefreshItem(itemData[i],Context.SelectedDoubleIndex == Index * 2 + i);
+            }
         }
     }
     

@@ -110,9 +110,9 @@ public class UISevenDayView : UIBase
 
                 foreach (var item in DataModuleManger.localModelManager.GetSign_ItemModelInstance().GetAllElements())
                 {
-                    // Every unclaimed day up to numSevenDay is added; duplicate entries are
-                    // possible if the list already holds that ID.
+                    // Every unclaimed day up to numSevenDay is added once.
                     if (!GameManager.Instance.GameData.listSevenDayGet.Contains(item.ID) &&
+                        !GameManager.Instance.GameData.listSevenDayCanGet.Contains(item.ID) &&
                         item.ID <= GameManager.Instance.GameData.numSevenDay)
                     {
                         GameManager.Instance.GameData.listSevenDayCanGet.Add(item.ID);
@@ -123,7 +123,9 @@ public class UISevenDayView : UIBase
                 // same way on any device locale.
                 GameManager.Instance.GameData.lastStartGameTime =
                     time.ToString(CultureInfo.InvariantCulture);
-                if (GameManager.Instance.GameData.listSevenDayCanGet.Count > 0)
+                // Opened only when not showing yet, so the call from Open does not open it again.
+                if (GameManager.Instance.GameData.listSevenDayCanGet.Count > 0 &&
+                    UIManager.getInstance.GetView<UISevenDayView>()?.gameObject.activeSelf != true)
                 {
                     var siginView = await UIManager.getInstance.Open<UISevenDayView>();
                     siginView.SetPG1();

@@ -18,7 +18,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<(Object obj, float time)> destroyQueue = new List<(Object, float)>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
-        internal static readonly MainContext context = new MainContext();
+        internal static MainContext context = new MainContext();
         internal static readonly ConcurrentQueue<string> log = new ConcurrentQueue<string>();
         // Engine parts that tick once a frame (tweens, behaviour trees, animators, physics) hook in here.
         internal static event Action BeforeUpdate, AfterUpdate, FrameEnd, Resetting;
@@ -30,7 +30,8 @@ namespace UnityEngine
             foreach (var go in roots.ToArray()) DestroyNow(go);
             roots.Clear(); behaviours.Clear(); coroutines.Clear(); destroyQueue.Clear();
             while (log.TryDequeue(out _)) { }
-            context.Clear();
+            // A new context drops continuations (timers) left from the last run.
+            context = new MainContext();
             time = 0; frameCount = 0;
             Resetting?.Invoke();
         }
@@ -321,7 +322,6 @@ namespace UnityEngine
         readonly ConcurrentQueue<(SendOrPostCallback, object)> queue = new ConcurrentQueue<(SendOrPostCallback, object)>();
         public override void Post(SendOrPostCallback d, object state) => queue.Enqueue((d, state));
         public override void Send(SendOrPostCallback d, object state) => d(state);
-        internal void Clear() { while (queue.TryDequeue(out _)) { } }
         internal void Pump()
         {
             for (int i = 0; i < 10000 && queue.TryDequeue(out var item); i++)

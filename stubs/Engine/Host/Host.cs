@@ -20,8 +20,8 @@ namespace UnityEngine
         // Points the stand-in at the resources and the save folder and loads the first scene.
         public static void Boot(string resources, string saveFolder, string scene = "Start")
         {
-            SynchronizationContext.SetSynchronizationContext(Runtime.context);
             Runtime.Reset();
+            SynchronizationContext.SetSynchronizationContext(Runtime.context);
             Resources.root = resources;
             Resources.Reset();
             Application.persistentDataPath = saveFolder;
@@ -208,6 +208,7 @@ namespace UnityEngine
 
         static void Tap(Vector2 pos)
         {
+            foreach (var f in UIObjects().SelectMany(g => g.GetComponents<ICanvasRaycastFilter>()).ToList()) f.IsRaycastLocationValid(pos, null);
             Input.mouse = pos;
             Input.down = Input.held = true;
             Frames(1);
@@ -288,7 +289,10 @@ namespace UnityEngine
         static void Object3D(Transform t, int depth, StringBuilder sb)
         {
             if (t is RectTransform || t.GetComponent<Canvas>() != null) return;
-            sb.Append(new string(' ', depth * 2)).Append(t.name).Append(' ').Append(t.position.ToString()).Append('\n');
+            sb.Append(new string(' ', depth * 2)).Append(t.name).Append(' ').Append(t.position.ToString());
+            var mat = t.GetComponent<Renderer>()?.sharedMaterial;
+            if (mat != null && mat.values.TryGetValue("_MainTex", out var tex) && tex is Texture tx) sb.Append(" [").Append(tx.name).Append(']');
+            sb.Append('\n');
             foreach (var c in t.m_Children.ToArray())
                 if (c.gameObject.activeSelf) Object3D(c, depth + 1, sb);
         }

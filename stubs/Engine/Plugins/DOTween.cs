@@ -205,6 +205,8 @@ namespace DG.Tweening
         public float duration = 1;
         public float delay;
         public bool autoPlay = true;
+        // DOTween Pro's "on enable: restart" behaviour, for objects shown again and again.
+        public bool restartOnEnable;
         public bool isRelative;
         public Vector3 endValueV3;
         public float endValueFloat;
@@ -216,7 +218,12 @@ namespace DG.Tweening
 
         void Awake()
         {
-            if (autoPlay) Anim.Play(false);
+            if (autoPlay && !restartOnEnable) Anim.Play(false);
+        }
+
+        void OnEnable()
+        {
+            if (restartOnEnable) DORestart();
         }
 
         Tween Anim => tween ?? (tween = Create());

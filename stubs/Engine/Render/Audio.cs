@@ -24,7 +24,7 @@ namespace UnityEngine
             Debug.Log((loop ? "[music] " : "[sound] ") + clip?.name);
         }
 
-        public void Pause() => playing = false;
+        public void Pause() { playing = false; Debug.Log("[music] paused " + clip?.name); }
 
         public void PlayOneShot(AudioClip clip) => Debug.Log("[sound] " + clip?.name);
     }
