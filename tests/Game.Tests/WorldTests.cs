@@ -88,14 +88,14 @@ public class WorldTests : GameTest
     public void NearEnemyIsTargetedTapSelectsAnotherAndLockTurnsTheCamera()
     {
         Play();
-        PutPlayer(RabbitPoint + Vector3.back * 2);
+        PutPlayer(RabbitPoint + -Vector3.forward * 2);
         var rabbits = Living(101);
         Assert.Equal(3, rabbits.Length);
         foreach (var r in rabbits)
         {
             r.BehaviorTree.enabled = false;
         }
-        rabbits[0].transform.position = RabbitPoint + Vector3.left * 2;
+        rabbits[0].transform.position = RabbitPoint + -Vector3.right * 2;
         rabbits[1].transform.position = RabbitPoint + Vector3.right * 2;
         rabbits[2].transform.position = RabbitPoint + Vector3.forward * 20;
         Host.Wait(0.2f);
@@ -119,7 +119,7 @@ public class WorldTests : GameTest
     public void AttacksKillARabbitWhichGivesExpAndACorpseToEat()
     {
         Play();
-        var rabbit = EnemyInFront(101, RabbitPoint + Vector3.back * 3);
+        var rabbit = EnemyInFront(101, RabbitPoint + -Vector3.forward * 3);
         Attack(1);
         var screen = Screen();
         Assert.Matches("lblTargetHp \"2[56]/45\"", screen);
@@ -145,9 +145,9 @@ public class WorldTests : GameTest
     {
         Play();
         int points = GM.GameData.SkillPoint;
-        EnemyInFront(101, RabbitPoint + Vector3.back * 3);
+        EnemyInFront(101, RabbitPoint + -Vector3.forward * 3);
         Attack(3);
-        EnemyInFront(101, RabbitPoint + Vector3.back * 3);
+        EnemyInFront(101, RabbitPoint + -Vector3.forward * 3);
         Attack(2);
         Run("click btnAttack");
         Host.Wait(0.5f);
@@ -171,10 +171,10 @@ public class WorldTests : GameTest
     public void KilledPlayerSeesTheAdBoxAndMaskThenComesBack()
     {
         Play();
-        PutPlayer(BossPoint + Vector3.back * 3);
+        PutPlayer(BossPoint + -Vector3.forward * 3);
         for (int i = 0; i < 40 && !PlayerActor.IsDie; i++)
         {
-            GM.Player.transform.position = BossPoint + Vector3.back * 3;
+            GM.Player.transform.position = BossPoint + -Vector3.forward * 3;
             Host.Wait(1);
         }
         Assert.True(PlayerActor.IsDie);
@@ -208,7 +208,7 @@ public class WorldTests : GameTest
     {
         Play();
         Assert.Empty(Living(101));
-        PutPlayer(RabbitPoint + Vector3.back * 9);
+        PutPlayer(RabbitPoint + -Vector3.forward * 9);
         Assert.Equal(3, Living(101).Length);
         Assert.All(Living(101), r => Assert.Equal("ActorSpawnPoint0", r.transform.parent.name));
         Assert.Empty(Living(102));
@@ -227,7 +227,7 @@ public class WorldTests : GameTest
     public void BoarChasesAndBitesThePlayer()
     {
         Play();
-        PutPlayer(BoarPoint + Vector3.back * 6);
+        PutPlayer(BoarPoint + -Vector3.forward * 6);
         Host.Wait(8);
         Assert.True(PlayerActor.CurHp < PlayerActor.MaxHp);
         Assert.Contains($"lblHp \"{PlayerActor.CurHp}/100\"", Screen());
@@ -257,12 +257,12 @@ public class WorldTests : GameTest
     public void BossAreaShowsTheBossPanelAndLeavingHidesIt()
     {
         Play();
-        PutPlayer(BossPoint + Vector3.back * 8);
+        PutPlayer(BossPoint + -Vector3.forward * 8);
         var screen = Screen();
         Assert.Contains("lblTargetNameBOSS \"熊王\"", screen);
         Assert.Contains("lblTargetLevelBOSS \"6\"", screen);
         Assert.Contains("lblTargetHpBOSS \"400/400\"", screen);
-        PutPlayer(BossPoint + Vector3.back * 20);
+        PutPlayer(BossPoint + -Vector3.forward * 20);
         Assert.DoesNotContain("熊王", Screen());
     }
 
@@ -272,7 +272,7 @@ public class WorldTests : GameTest
         Play();
         PutPlayer(RabbitPoint);
         var rabbit = Living(101)[0];
-        PutPlayer(RabbitPoint + Vector3.back * 40);
+        PutPlayer(RabbitPoint + -Vector3.forward * 40);
         Assert.False(rabbit.gameObject.activeSelf);
         PutPlayer(RabbitPoint);
         Assert.True(rabbit.gameObject.activeSelf);
@@ -345,7 +345,7 @@ public class WorldTests : GameTest
     public void HitsRollBetween95And105PercentOfAttack()
     {
         Play();
-        PutPlayer(BossPoint + Vector3.back * 8);
+        PutPlayer(BossPoint + -Vector3.forward * 8);
         var boss = Living(201)[0].Actor;
         var dealt = Enumerable.Range(0, 15).Select(_ =>
         {
@@ -390,7 +390,7 @@ public class WorldTests : GameTest
     {
         Play();
         PlayerActor.OnAddEnergy(-98, AddEneryType.Cost);
-        var rabbit = EnemyInFront(101, RabbitPoint + Vector3.back * 3);
+        var rabbit = EnemyInFront(101, RabbitPoint + -Vector3.forward * 3);
         Run("click btnAttack");
         Host.Wait(1);
         Assert.Equal(rabbit.Actor.MaxHp, rabbit.Actor.CurHp);
@@ -401,7 +401,7 @@ public class WorldTests : GameTest
     public void ACorpseFeedsOnlyItsEatTotal()
     {
         Play();
-        var rabbit = EnemyInFront(101, RabbitPoint + Vector3.back * 3);
+        var rabbit = EnemyInFront(101, RabbitPoint + -Vector3.forward * 3);
         rabbit.Actor.OnHit(PlayerActor, 100);
         PlayerActor.OnEat(rabbit.Actor);
         PlayerActor.OnEat(rabbit.Actor);

@@ -18,7 +18,6 @@ namespace UnityEngine
         public static implicit operator int(LayerMask m) => m.m_Mask;
         public static implicit operator LayerMask(int v) => new LayerMask { m_Mask = v };
         public static int NameToLayer(string name) => Array.IndexOf(names, name);
-        public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] : "";
         public static int GetMask(params string[] layers) => layers.Select(NameToLayer).Where(i => i >= 0).Aggregate(0, (m, i) => m | 1 << i);
     }
 
@@ -138,7 +137,6 @@ namespace UnityEngine
         public static int GetInt(string key, int def = 0) => Data.TryGetValue(key, out var v) ? Convert.ToInt32(v) : def;
         public static float GetFloat(string key, float def = 0) => Data.TryGetValue(key, out var v) ? Convert.ToSingle(v) : def;
         public static string GetString(string key, string def = "") => Data.TryGetValue(key, out var v) ? v?.ToString() : def;
-        public static bool HasKey(string key) => Data.ContainsKey(key);
     }
 
     // The device's vibrator: logs what a person would feel.

@@ -344,9 +344,7 @@ namespace UnityEngine
     {
         public static float deltaTime => Runtime.FrameTime;
         public static float fixedDeltaTime => Runtime.FrameTime;
-        public static float unscaledDeltaTime => Runtime.FrameTime;
         public static float time => Runtime.time;
-        public static float realtimeSinceStartup => Runtime.time;
         public static int frameCount => Runtime.frameCount;
     }
 
