@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 public class WorldDoor : MonoBehaviour 
 {
@@ -8,12 +7,13 @@ public class WorldDoor : MonoBehaviour
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
-        if (other.CompareTag("Player") && SceneManager.GetActiveScene().name == "Home")
+        if (other.CompareTag("Player"))
         {
-            SingletonMono<GameManager>.Instance.BackToWorld();
-        }
-        else if (other.CompareTag("Player"))
-        {
+            if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Home")
+            {
+                SingletonMono<GameManager>.Instance.BackToWorld();
+                return;
+            }
             SingletonMono<GameManager>.Instance.GoToHome();
         }
     }
