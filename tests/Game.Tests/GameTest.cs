@@ -35,6 +35,16 @@ public abstract class GameTest : IDisposable
 
     protected string Run(string command) => Host.Run(command);
 
+    /// <summary>Runs frames until the condition holds, giving wall-clock timers (Task.Delay) time to fire.</summary>
+    protected static void WaitUntil(Func<bool> condition)
+    {
+        for (int i = 0; i < 100 && !condition(); i++)
+        {
+            System.Threading.Thread.Sleep(50);
+            Host.Frames(1);
+        }
+    }
+
     protected string Screen() => Host.Screen();
 
     protected static void ResetStatics()

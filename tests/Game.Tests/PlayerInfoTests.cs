@@ -24,8 +24,7 @@ public class PlayerInfoTests : GameTest
     void LevelTwo()
     {
         PlayerActor.OnAddExp(50, AddExpType.Reward);
-        System.Threading.Thread.Sleep(1300);
-        Host.Wait(0.1f);
+        WaitUntil(() => Screen().Contains("== UIAdTriggerBoxView"));
         Run("click UIAdTriggerBoxView(Clone)/btnClose");
     }
 

@@ -157,8 +157,7 @@ public class WorldTests : GameTest
         Assert.True(GM.GameData.IsFunctionUnlock(1));
         Assert.Contains("lblLevel \"2\"", Screen());
         // The box waits the effect's time with Task.Delay, on the wall clock.
-        System.Threading.Thread.Sleep(1100);
-        Host.Wait(0.1f);
+        WaitUntil(() => Screen().Contains("恭喜升级！"));
         Assert.Contains("恭喜升级！", Screen());
         Run("click btnClose");
 
