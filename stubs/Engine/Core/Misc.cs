@@ -98,7 +98,6 @@ namespace UnityEngine
         internal static Vector3 mouse;
         internal static bool down, held, up;
         internal static KeyCode key;
-        internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         public static Vector3 mousePosition => mouse;
         public static bool simulateMouseWithTouches { get; set; }
         public static int touchCount => 0;
@@ -107,7 +106,7 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => button == 0 && held;
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
         public static bool GetKeyDown(KeyCode code) => key == code;
-        public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0;
+        public static float GetAxis(string name) => 0;
     }
 
     // Persists to one JSON file in Application.persistentDataPath.

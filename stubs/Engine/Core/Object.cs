@@ -369,7 +369,6 @@ namespace UnityEngine
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done, m_WaitEndOfFrame;
         internal float m_ResumeTime;
-        internal object m_WaitOn;
         internal int m_LastFrame = -1;
     }
 

@@ -63,8 +63,6 @@ namespace UnityEngine
             return messages[(type, name)] = m;
         }
 
-        internal static bool Has(Behaviour b, string name) => Find(b.GetType(), name) != null;
-
         internal static void Send(Behaviour b, string name)
         {
             var m = Find(b.GetType(), name);
@@ -226,7 +224,6 @@ namespace UnityEngine
         static void Step(Coroutine c)
         {
             c.m_LastFrame = frameCount;
-            c.m_WaitOn = null;
             c.m_ResumeTime = 0;
             while (!c.m_Done)
             {
@@ -241,22 +238,9 @@ namespace UnityEngine
                     case WaitForSeconds w: c.m_ResumeTime = time + w.m_Seconds; return;
                     case WaitForEndOfFrame _: c.m_WaitEndOfFrame = true; return;
                     case IEnumerator inner: c.m_Stack.Push(inner); continue;
-                    case null: return;
-                    default: c.m_WaitOn = e.Current; return;
+                    default: return;
                 }
             }
-        }
-
-        static bool Waiting(Coroutine c)
-        {
-            if (c.m_ResumeTime > time + 1e-4f) return true;
-            switch (c.m_WaitOn)
-            {
-                case Coroutine other: return !other.m_Done;
-                case CustomYieldInstruction y: return y.keepWaiting;
-                case System.Threading.Tasks.Task t: return !t.IsCompleted;
-            }
-            return false;
         }
 
         static void RunCoroutines(bool endOfFrame)
@@ -265,7 +249,7 @@ namespace UnityEngine
             {
                 if (c.m_Done) continue;
                 if (c.m_Owner == null) { StopCoroutine(c); continue; }
-                if (endOfFrame != c.m_WaitEndOfFrame || c.m_LastFrame == frameCount && !endOfFrame || Waiting(c)) continue;
+                if (endOfFrame != c.m_WaitEndOfFrame || c.m_LastFrame == frameCount && !endOfFrame || c.m_ResumeTime > time + 1e-4f) continue;
                 c.m_WaitEndOfFrame = false;
                 Step(c);
             }
@@ -330,14 +314,6 @@ namespace UnityEngine
                 catch (Exception e) { Debug.LogException(e); }
             }
         }
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
     }
 
     public static class Time

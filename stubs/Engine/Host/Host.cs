@@ -91,7 +91,6 @@ namespace UnityEngine
         {
             Input.down = Input.up = Input.held = false;
             Input.key = KeyCode.None;
-            Input.axes.Clear();
         }
 
         static Vector2 Center(GameObject go) => go.transform is RectTransform rt ? rt.WorldRect.center : (Vector2)go.transform.position;
