@@ -569,6 +569,7 @@ public class ActorComponent : MonoBehaviour
     {
         OnShadow();
         OnEnemyAttackCD();
+        OnCheckIsSprint();
     }
 
     /// <summary>

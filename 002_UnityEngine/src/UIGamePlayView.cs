@@ -386,8 +386,9 @@ public class UIGamePlayView : UIBase
     /// </summary>
     private void InstanceOnActionOnSelectEnemyChanged(ActorComponent obj)
     {
-        if (selectEnemy == null && obj != null)
+        if (obj != null && selectEnemy != obj)
         {
+            if (selectEnemy != null) selectEnemy.ActionOnHitEvent -= SelectEnemyOnActionOnHitEvent;
             selectEnemy = obj;
             selectEnemy.ActionOnHitEvent += SelectEnemyOnActionOnHitEvent;
         }

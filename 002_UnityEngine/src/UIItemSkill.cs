@@ -53,9 +53,9 @@ public class UIItemSkill : UIBase
 
     private void SkillManagerOnActionOnEquipSlotChanged(int slotIndex, int skillId)
     {
-        // Only the card whose skill was moved redraws; picEquip is checked because the event can
-        // arrive before the view fields are bound.
-        if (TreeDataItem != null && picEquip != null && skillId == TreeDataItem.DataTemp.ID)
+        // Every card redraws, as the event names only the new skill, not the one it replaced; picEquip
+        // is checked because the event can arrive before the view fields are bound.
+        if (TreeDataItem != null && picEquip != null)
         {
             RefreshUI(TreeDataItem);
         }

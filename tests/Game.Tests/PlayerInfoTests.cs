@@ -133,9 +133,11 @@ public class PlayerInfoTests : GameTest
         Run("click GroupTab/togSkill");
         Run("drag GroupAttackSkill/UIItemSkill0 UIItemSkillSlot0");
         Assert.Contains("lblText \"技能槽正在CD中,无法装备技能\"", Screen());
+        Assert.Contains("lblInfo \"鹰眼\"\n  picEquip", Screen());
         Run("click UIItemSkillSlot0/btnSkillSlot");
         Run("click btnSkillSlotUnload");
         Assert.Equal(-1, Skills.SlotEquipId(0));
+        Assert.DoesNotContain("lblInfo \"鹰眼\"\n  picEquip", Screen());
         Assert.DoesNotContain("btnSkillSlotUnload", Screen());
         Run("click btnClose");
         Run("wait 20");

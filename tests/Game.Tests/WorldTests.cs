@@ -71,6 +71,11 @@ public class WorldTests : GameTest
         Run("click togRun");
         Host.Wait(1);
         Assert.True(GM.Player.transform.position.z - walked > 2 * walked);
+        Host.Wait(0.2f);
+        Assert.Equal(PlayerActor.MaxEnergy - PlayerActor.RunCost, PlayerActor.CurEnergy);
+        PlayerActor.OnAddEnergy(PlayerActor.RunCost - PlayerActor.CurEnergy, AddEneryType.Cost);
+        Host.Wait(1);
+        Assert.Contains("togRun [UI_Run_bg] (toggle off)", Screen());
         Run("joystick 0 0");
         Host.Wait(1.5f);
         float stopped = GM.Player.transform.position.z;
@@ -105,6 +110,8 @@ public class WorldTests : GameTest
         var pixel = GM.mainCamera.WorldToScreenPoint(other.transform.position + Vector3.up * 0.4f);
         Run($"tap {pixel.x} {pixel.y}");
         Assert.Same(other, GM.NowSelectEnemy);
+        other.Actor.OnHit(PlayerActor, 20);
+        Assert.Contains($"lblTargetHp \"{other.Actor.CurHp}/45\"", Screen());
         var decal = GameObject.Find("SelectDecal").transform.Find("picDecal").position;
         Assert.Equal(other.transform.position.x, decal.x, 1);
         Assert.Equal(0, decal.y, 1);
@@ -113,6 +120,10 @@ public class WorldTests : GameTest
         Host.Wait(0.2f);
         var look = other.transform.position - GM.mainCamera.transform.position;
         Assert.True(Vector3.Angle(GM.mainCamera.transform.forward, look) < 10);
+
+        other.transform.position = GM.Player.transform.position;
+        Host.Wait(0.2f);
+        Assert.Equal(0, GameObject.Find("SelectDecal").transform.Find("picDecal").position.y, 1);
     }
 
     [Fact]
@@ -197,6 +208,11 @@ public class WorldTests : GameTest
     public void FallingOntoTheDeadlinePutsThePlayerBackAtTheStart()
     {
         Play();
+        PutPlayer(new Vector3(98, 0, 0));
+        Run("joystick 1 0");
+        Host.Wait(2);
+        Assert.InRange(GM.Player.transform.position.x, 98, 100);
+        Run("joystick 0 0");
         PutPlayer(new Vector3(150, 0, 0));
         Host.Wait(4);
         Assert.True(Vector3.Distance(GM.Player.transform.position, Vector3.zero) < 1);
