@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
@@ -6,8 +7,8 @@ using UnityEngine;
 
 /// <summary>
 /// The player's saved progress: currencies, owned items, kill and eat counts, handbook claims,
-/// sign-in state and unlocked functions. Saved as JSON in PlayerPrefs "GameDataJson", at once when the
-/// currencies change (nothing saves on quit).
+/// sign-in state and unlocked functions. Saved as JSON in PlayerPrefs "GameDataJson" at the end of the frame in
+/// which the currencies change, so a price and what it paid for are saved together (nothing saves on quit).
 /// </summary>
 [JsonObject(MemberSerialization.OptIn)]
 public class GameData
@@ -37,14 +38,14 @@ public class GameData
     public void AddGold(int num)
     {
         Gold += num;
-        OnDeserializable();
+        SaveAtEndOfFrame();
         ActionOnGoldChanged?.Invoke(Gold);
     }
 
     public void OnAddSkillPoint(int num)
     {
         SkillPoint += num;
-        OnDeserializable();
+        SaveAtEndOfFrame();
         ActionOnSkillPointChange?.Invoke();
     }
 
@@ -223,6 +224,24 @@ public class GameData
     {
         dic.TryGetValue(id, out int num);
         dic[id] = num + 1;
+    }
+
+    private bool isSaving;
+
+    private void SaveAtEndOfFrame()
+    {
+        if (!isSaving)
+        {
+            isSaving = true;
+            TaskManager.CreateTask(YieldSave());
+        }
+    }
+
+    IEnumerator YieldSave()
+    {
+        yield return GameConfig.WaitForEndOfFrame;
+        isSaving = false;
+        OnDeserializable();
     }
 
     /// <summary>

@@ -47,8 +47,10 @@ public static class PoolManager
         if (go == null)
         {
             var prefab = Resources.Load<GameObject>(key);
-            go = Object.Instantiate(prefab, pos, prefab.transform.rotation, tranParent);
+            // Made under the active pool root, so its Awake has run whatever the parent's state.
+            go = Object.Instantiate(prefab, pos, prefab.transform.rotation, Root);
             go.name = name;
+            go.transform.SetParent(tranParent);
         }
         else
         {

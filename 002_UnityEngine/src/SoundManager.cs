@@ -139,6 +139,7 @@ public class SoundManager : SingleBase<SoundManager>
                 if (musicSource == null)
                 {
                     musicSource = SoundObj.AddComponent<AudioSource>();
+                    musicSource.volume = volumMusic;
                 }
 
                 musicSource.clip = audioClip;
@@ -150,6 +151,7 @@ public class SoundManager : SingleBase<SoundManager>
                 if (soundSource == null)
                 {
                     soundSource = SoundObj.AddComponent<AudioSource>();
+                    soundSource.volume = volumSound;
                 }
 
                 // PlayOneShot lets several effects overlap on the one source.

@@ -143,6 +143,12 @@ public class HudTests : GameTest
         Run("wait 2");
         Assert.DoesNotContain("lblExpText", Screen());
         Assert.DoesNotContain("picLevelUp", Screen());
+
+        GM.AddPlayerExp(10);
+        Run("click picPlayerHeadBg");
+        Run("wait 0.5");
+        GM.AddPlayerExp(10);
+        Assert.DoesNotContain("[exception]", Run("wait 0.1"));
     }
 
     [Fact]

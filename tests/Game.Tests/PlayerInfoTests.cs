@@ -242,6 +242,11 @@ public class PlayerInfoTests : GameTest
         Run("click UIItemShop0/btnBuy");
         Assert.True(PlayerActor.IsHaveSkin(2));
         Assert.Equal(0, GM.GameData.Gold);
+
+        Boot();
+        Host.Wait(4);
+        Assert.True(PlayerActor.IsHaveSkin(2));
+        Assert.Equal(0, GM.GameData.Gold);
     }
 
     [Fact]
@@ -262,6 +267,8 @@ public class PlayerInfoTests : GameTest
         Assert.Contains("lblAttributeName \"攻击力\"\n  lblAttributeValue \"+10\"", screen);
         Assert.Contains("picSkillIcon [Skill_30]", screen);
         Assert.Contains("[Wolf_2]", Host.Objects());
+        Run("drag picItem GroupInfo");
+        Assert.NotEqual(Quaternion.identity, UnityEngine.Object.FindObjectOfType<AnimalLookCamera>().transform.Find("Prefab").rotation);
         Run("click btnEquip");
         Assert.Equal(2, PlayerActor.GetEquipSkinId);
         Assert.Equal(30, PlayerActor.Attack);
@@ -361,5 +368,10 @@ public class PlayerInfoTests : GameTest
         Run("click togSkill");
         Run("click togOption");
         Assert.Contains("sliderMusic (slider 0.20)", Screen());
+
+        Boot();
+        Host.Wait(4);
+        Assert.Contains("[music] BGM (volume 0.2)", Run("wait 0"));
+        Assert.Contains("[sound] Button (volume 0.4)", Run("click togRun"));
     }
 }

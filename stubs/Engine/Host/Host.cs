@@ -150,8 +150,10 @@ namespace UnityEngine
             for (int i = 1; i <= steps; i++)
             {
                 var p = Vector2.Lerp(p0, p1, i / (float)steps);
+                var e = Pointer(p, i == steps ? b : null);
+                e.delta = p - (Vector2)Input.mouse;
                 Input.mouse = p;
-                ExecuteEvents.Execute<IDragHandler>(a, Pointer(p, i == steps ? b : null), (h, d) => h.OnDrag(d));
+                ExecuteEvents.Execute<IDragHandler>(a, e, (h, d) => h.OnDrag(d));
                 Frames(1);
             }
             Input.up = true;

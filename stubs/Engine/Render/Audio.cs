@@ -1,4 +1,4 @@
-// Stand-in of Unity's audio: clips are named placeholders and a source logs the sound a person would hear.
+// Stand-in of Unity's audio: clips are named placeholders and a source logs the sound a person would hear, and how loud.
 namespace UnityEngine
 {
     // A placeholder asset: Resources.Load makes a blank one that carries its name.
@@ -21,11 +21,13 @@ namespace UnityEngine
         {
             playing = true;
             end = Time.time + 1;
-            Debug.Log((loop ? "[music] " : "[sound] ") + clip?.name);
+            Debug.Log((loop ? "[music] " : "[sound] ") + clip?.name + Loudness);
         }
 
         public void Pause() { playing = false; Debug.Log("[music] paused " + clip?.name); }
 
-        public void PlayOneShot(AudioClip clip) => Debug.Log("[sound] " + clip?.name);
+        public void PlayOneShot(AudioClip clip) => Debug.Log("[sound] " + clip?.name + Loudness);
+
+        string Loudness => System.FormattableString.Invariant($" (volume {volume:0.##})");
     }
 }
