@@ -39,30 +39,12 @@ public static class GameTool
     }
 
     /// <summary>
-    /// A child by path, else by name anywhere below the root.
+    /// A child by path.
     /// </summary>
     public static T FindObj<T>(Transform root, string path) where T : Component
     {
-        Transform tran = root.Find(path) ?? FindByName(root, path);
+        Transform tran = root.Find(path);
         return tran != null ? tran.GetComponent<T>() : null;
-    }
-
-    private static Transform FindByName(Transform root, string name)
-    {
-        for (int i = 0; i < root.childCount; i++)
-        {
-            Transform child = root.GetChild(i);
-            if (child.name == name)
-            {
-                return child;
-            }
-            Transform found = FindByName(child, name);
-            if (found != null)
-            {
-                return found;
-            }
-        }
-        return null;
     }
 
     /// <summary>

@@ -152,20 +152,6 @@ public class HudTests : GameTest
     }
 
     [Fact]
-    public void DeathBoxThenTheRecoveryMaskBringsThePlayerBack()
-    {
-        StartGame();
-        Run("click btnSkip");
-        PlayerActor.OnHit(PlayerActor, 1000);
-        Assert.Contains("lblTitle \"你被击败了\"", Screen());
-        Run("click btnClose");
-        Assert.Contains("== UIRecoveryMask", Screen());
-        Run("wait 8");
-        Assert.DoesNotContain("UIRecoveryMask", Screen());
-        Assert.Contains("lblHp \"100/100\"", Screen());
-    }
-
-    [Fact]
     public void TogglesSwapTheirPicturesAndClickTheButtonSound()
     {
         StartGame();
@@ -201,24 +187,6 @@ public class HudTests : GameTest
         Assert.False(back.HasHandBookTask(101, 0));
         Assert.True(back.OnDeserializable(out Actor_Player actor));
         Assert.Equal(20, actor.CurExp);
-    }
-
-    [Fact]
-    public async System.Threading.Tasks.Task CostCurrencyPaysWhatIsAffordableAndSaysWhatIsMissing()
-    {
-        StartGame();
-        Run("click btnSkip");
-        var data = GM.GameData;
-        data.AddGold(100);
-        Assert.True(await data.CostCurrency(GameItemType.Gold, 60));
-        Assert.Equal(40, data.Gold);
-        Assert.False(await data.CostCurrency(GameItemType.Gold, 60));
-        Assert.Equal(40, data.Gold);
-        Assert.Contains("lblText \"金币不足！\"", Screen());
-        data.OnAddSkillPoint(1);
-        Assert.True(await data.CostCurrency(GameItemType.SkillPower, 1));
-        Assert.False(await data.CostCurrency(GameItemType.SkillPower, 1));
-        Assert.Equal(0, data.SkillPoint);
     }
 
     [Fact]

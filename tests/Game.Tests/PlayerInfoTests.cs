@@ -265,6 +265,7 @@ public class PlayerInfoTests : GameTest
         Assert.Equal(("雪狼", GameTool.HexToColor(GameConfig.DicQualitColor[Quality.Epic])), (lblName.text, lblName.color));
         screen = Screen();
         Assert.Contains("lblAttributeName \"攻击力\"\n  lblAttributeValue \"+10\"", screen);
+        Assert.Contains("lblAttributeName \"攻击速度\"\n  lblAttributeValue \"+0.2\"", screen);
         Assert.Contains("picSkillIcon [Skill_30]", screen);
         Assert.Contains("[Wolf_2]", Host.Objects());
         Run("drag picItem GroupInfo");

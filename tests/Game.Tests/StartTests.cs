@@ -10,7 +10,7 @@ public class StartTests : GameTest
         StartGame();
         var log = Host.DrainLog();
         Assert.Contains("[analytics] EnterGame ", log);
-        Assert.DoesNotContain(log, l => l.StartsWith("[exception]"));
+        Assert.DoesNotContain(log, l => l.StartsWith("[exception]") || l.StartsWith("[error]"));
         Assert.Equal("Game", SceneManager.GetActiveScene().name);
         var screen = Screen();
         foreach (var s in new[] { "picHead [Head_Wolf]", "lblName \"灰狼\"", "lblLevel \"1\"", "picHpSlider [UI_Hp 1.00]", "lblHp \"100/100\"",

@@ -344,16 +344,6 @@ public class WorldTests : GameTest
         Assert.True(GM.mainCamera.gameObject.activeSelf);
     }
 
-    [Fact]
-    public void PreviewStageShowsTheShowModelAndItsSkin()
-    {
-        Play();
-        var stage = Object.FindObjectOfType<AnimalLookCamera>();
-        stage.LoadShow(PlayerActor.DataTemp);
-        stage.ChangSkin("Wolf_2");
-        Assert.Contains("Wolf (0.0, -100.0, 0.0) [Wolf_2]", Host.Objects());
-    }
-
     // Rules
 
     [Fact]

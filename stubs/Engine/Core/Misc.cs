@@ -90,14 +90,13 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
     }
 
-    public enum KeyCode { None = 0, Space = 32, A = 97, D = 100, S = 115, W = 119, LeftShift = 304, Escape = 27 }
+    public enum KeyCode { Space = 32, LeftShift = 304 }
 
-    // Mouse and keys as the launcher's typed commands set them for a frame.
+    // The mouse as the launcher's typed commands set it for a frame; the host has no keyboard.
     public static class Input
     {
         internal static Vector3 mouse;
         internal static bool down, held, up;
-        internal static KeyCode key;
         public static Vector3 mousePosition => mouse;
         public static bool simulateMouseWithTouches { get; set; }
         public static int touchCount => 0;
@@ -105,7 +104,7 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
         public static bool GetMouseButton(int button) => button == 0 && held;
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
-        public static bool GetKeyDown(KeyCode code) => key == code;
+        public static bool GetKeyDown(KeyCode code) => false;
         public static float GetAxis(string name) => 0;
     }
 

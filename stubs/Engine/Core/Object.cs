@@ -14,7 +14,6 @@ namespace UnityEngine
         internal readonly int m_Id = ++nextId;
 
         public virtual string name { get => m_Name; set => m_Name = value; }
-        public int GetInstanceID() => m_Id;
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.m_Destroyed;
         public static implicit operator bool(Object o) => !IsNull(o);

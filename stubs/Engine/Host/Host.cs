@@ -39,7 +39,6 @@ namespace UnityEngine
             {
                 Runtime.Frame();
                 Input.down = Input.up = false;
-                Input.key = KeyCode.None;
             }
         }
 
@@ -70,7 +69,6 @@ namespace UnityEngine
                     case "page": output = Page(a[1], int.Parse(a[2])); break;
                     case "joystick": Joystick(float.Parse(a[1], inv), float.Parse(a[2], inv)); break;
                     case "tap": Tap(new Vector2(float.Parse(a[1], inv), float.Parse(a[2], inv))); break;
-                    case "key": Input.key = (KeyCode)Enum.Parse(typeof(KeyCode), a[1], true); Frames(1); break;
                     case "wait": Wait(float.Parse(a[1], inv)); break;
                     case "screen": output = Screen(); break;
                     case "objects": output = Objects(); break;
@@ -90,7 +88,6 @@ namespace UnityEngine
         static void ClearInput()
         {
             Input.down = Input.up = Input.held = false;
-            Input.key = KeyCode.None;
         }
 
         static Vector2 Center(GameObject go) => go.transform is RectTransform rt ? rt.WorldRect.center : (Vector2)go.transform.position;
@@ -98,7 +95,6 @@ namespace UnityEngine
         static PointerEventData Pointer(Vector2 pos, GameObject over) => new PointerEventData(EventSystem.current)
         {
             position = pos,
-            pressPosition = pos,
             pointerCurrentRaycast = new RaycastResult { gameObject = over, worldPosition = pos }
         };
 

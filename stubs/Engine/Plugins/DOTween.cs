@@ -196,21 +196,19 @@ namespace DG.Tweening
         }
     }
 
-    // Animates its own transform, CanvasGroup or Graphic from serialized fields; the tween stays after completing so
+    // Scales its own transform or fades its own Graphic from serialized fields; the tween stays after completing so
     // it can be played backwards or restarted.
     public class DOTweenAnimation : MonoBehaviour
     {
-        public enum AnimationType { Move, LocalMove, Scale, Fade, Color }
+        public enum AnimationType { Scale, Fade }
         public AnimationType animationType;
         public float duration = 1;
         public float delay;
         public bool autoPlay = true;
         // DOTween Pro's "on enable: restart" behaviour, for objects shown again and again.
         public bool restartOnEnable;
-        public bool isRelative;
         public Vector3 endValueV3;
         public float endValueFloat;
-        public Color endValueColor = Color.white;
         public AnimationCurve easeCurve;
         public UnityEvent onComplete = new UnityEvent();
         public UnityEvent onRewind = new UnityEvent();
@@ -231,20 +229,10 @@ namespace DG.Tweening
         Tween Create()
         {
             var tr = transform;
-            var group = GetComponent<CanvasGroup>();
             var graphic = GetComponent<Graphic>();
-            Func<Vector3, Vector3, float, Vector3> v3 = (a, b, t) => a + (isRelative ? b : b - a) * t;
-            Func<float, float, float, float> f = (a, b, t) => a + (isRelative ? b : b - a) * t;
-            Tweener t;
-            switch (animationType)
-            {
-                case AnimationType.Move: t = DOTween.Make(() => tr.position, v => tr.position = v, endValueV3, duration, v3, this); break;
-                case AnimationType.LocalMove: t = DOTween.Make(() => tr.localPosition, v => tr.localPosition = v, endValueV3, duration, v3, this); break;
-                case AnimationType.Scale: t = DOTween.Make(() => tr.localScale, v => tr.localScale = v, endValueV3, duration, v3, this); break;
-                case AnimationType.Fade when group != null: t = DOTween.Make(() => group.alpha, a => group.alpha = a, endValueFloat, duration, f, this); break;
-                case AnimationType.Fade: t = DOTween.Make(() => graphic.color.a, a => graphic.color = new Color(graphic.color.r, graphic.color.g, graphic.color.b, a), endValueFloat, duration, f, this); break;
-                default: t = DOTween.Make(() => graphic.color, c => graphic.color = c, endValueColor, duration, Color.Lerp, this); break;
-            }
+            Tweener t = animationType == AnimationType.Scale
+                ? DOTween.Make(() => tr.localScale, v => tr.localScale = v, endValueV3, duration, (a, b, s) => a + (b - a) * s, this)
+                : DOTween.Make(() => graphic.color.a, a => graphic.color = new Color(graphic.color.r, graphic.color.g, graphic.color.b, a), endValueFloat, duration, (a, b, s) => a + (b - a) * s, this);
             t.autoKill = false;
             t.curve = easeCurve;
             t.delay = t.delayLeft = delay;

@@ -8,21 +8,19 @@ namespace UnityEngine
     public class Material : Object
     {
         internal readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        public void SetFloat(string name, float value) => values[name] = value;
+        public void SetFloat(string name, float value) { }
         public void SetTexture(string name, Texture value) => values[name] = value;
     }
 
     public class MaterialPropertyBlock
     {
-        internal readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        public void SetFloat(string name, float value) => floats[name] = value;
+        public void SetFloat(string name, float value) { }
     }
 
     // Data files set "sharedMaterial" (a material resource path); without one the renderer holds a blank material.
     public class Renderer : Component
     {
         [SerializeField] internal Material[] m_Materials = { new Material { name = "Default-Material" } };
-        internal MaterialPropertyBlock m_Block;
         bool instanced;
 
         public Material sharedMaterial { get => m_Materials.Length > 0 ? m_Materials[0] : null; set => m_Materials = new[] { value }; }
@@ -44,7 +42,7 @@ namespace UnityEngine
             }
         }
 
-        public void SetPropertyBlock(MaterialPropertyBlock properties) => m_Block = properties;
+        public void SetPropertyBlock(MaterialPropertyBlock properties) { }
     }
 
     public class SkinnedMeshRenderer : Renderer
@@ -72,19 +70,15 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
-        internal readonly int width, height;
         public bool useMipMap;
         public FilterMode filterMode = FilterMode.Bilinear;
-        internal bool created;
 
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
         {
-            this.width = width;
-            this.height = height;
         }
 
-        public bool Create() => created = true;
-        public void Release() => created = false;
+        public bool Create() => true;
+        public void Release() { }
     }
 
     public partial class Camera
@@ -96,10 +90,9 @@ namespace UnityEngine
         public bool allowMSAA = true;
         public bool allowDynamicResolution;
         public RenderTexture targetTexture;
-        internal readonly List<(CameraEvent, CommandBuffer)> commandBuffers = new List<(CameraEvent, CommandBuffer)>();
 
-        public void AddCommandBuffer(CameraEvent evt, CommandBuffer buffer) => commandBuffers.Add((evt, buffer));
-        public void RemoveCommandBuffer(CameraEvent evt, CommandBuffer buffer) => commandBuffers.Remove((evt, buffer));
+        public void AddCommandBuffer(CameraEvent evt, CommandBuffer buffer) { }
+        public void RemoveCommandBuffer(CameraEvent evt, CommandBuffer buffer) { }
     }
 
     // A placeholder asset: a blank one has no trees.
@@ -150,15 +143,13 @@ namespace UnityEngine.Rendering
 
     public struct RenderTargetIdentifier
     {
-        internal BuiltinRenderTextureType type;
-        public static implicit operator RenderTargetIdentifier(BuiltinRenderTextureType type) => new RenderTargetIdentifier { type = type };
+        public static implicit operator RenderTargetIdentifier(BuiltinRenderTextureType type) => default;
     }
 
     public class CommandBuffer
     {
         public string name = "";
-        internal readonly List<(Texture, RenderTargetIdentifier)> blits = new List<(Texture, RenderTargetIdentifier)>();
-        public void Blit(Texture source, RenderTargetIdentifier dest) => blits.Add((source, dest));
+        public void Blit(Texture source, RenderTargetIdentifier dest) { }
     }
 }
 

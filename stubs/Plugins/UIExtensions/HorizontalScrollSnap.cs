@@ -13,11 +13,8 @@ namespace UnityEngine.UI.Extensions
 
         public SelectionPageChangedEvent OnSelectionPageChangedEvent = new SelectionPageChangedEvent();
 
-        private int currentPage;
-
         public void ChangePage(int page)
         {
-            currentPage = page;
             OnSelectionPageChangedEvent.Invoke(page);
         }
     }
