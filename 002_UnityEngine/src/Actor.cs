@@ -262,12 +262,12 @@ public abstract class Actor : IActor
         if (actorType == ActorType.Enemy)
             Level= DataTemp.listActorData.First().Value.Level;
         // -1 means start at full HP. Any other value is clamped to 0..MaxHp by the setter.
+        // Alive before CurHp is set, so a partial HP starts the regen.
+        IsDie = false;
         if(hpValue == -1)
             CurHp = MaxHp;
         else
             CurHp = hpValue;
-        // Init runs after CurHp is set. IsDie is still whatever it was before at that point, so HP
-        // regen only starts if the actor was alive.
         Init();
     }
 
@@ -410,17 +410,17 @@ public abstract class Actor : IActor
                 AttributeValue_MaxEnergy += (int)value;
                 if (AttributeValue_MaxEnergy < 0)
                     AttributeValue_MaxEnergy = 0;
-                // Raising the bonus does not change CurEnergy. The event fires again so bars can
-                // redraw against the new maximum.
-                ActionOnEnergyChangeEvent?.Invoke(CurEnergy);
+                // Raising the bonus does not change CurEnergy. The setter fires the event again so
+                // bars can redraw against the new maximum, and starts the regen up to it.
+                CurEnergy = CurEnergy;
                 break;
             case AttributeType.MaxHp:
                 AttributeValue_MaxHp += (int)value;
                 if (AttributeValue_MaxHp < 0)
                     AttributeValue_MaxHp = 0;
-                // Raising the bonus does not change CurHp. The event fires again so bars can
-                // redraw against the new maximum.
-                ActionOnHpChangeEvent?.Invoke(CurHp);
+                // Raising the bonus does not change CurHp. The setter fires the event again so bars
+                // can redraw against the new maximum, and starts the regen up to it.
+                CurHp = CurHp;
                 break;
             case AttributeType.RunCost:
                 AttributeValue_RunCost += (int)value;
@@ -515,10 +515,11 @@ public abstract class Actor : IActor
     protected virtual void OnLevelUp()
     {
         int curExp = CurExp;
-        int level = Level;
         // Each level's LevelUpExp is spent in turn, starting at the current level, until the
         // remaining exp is too small. For example, at Level 1 with 250 exp and thresholds 100 and
-        // 120, this ends at level 3 with 30 exp left.
+        // 120, this ends at level 3 with 30 exp left. Exp that clears every threshold reaches the
+        // last level.
+        int level = DataTemp.listActorData.Count;
         for (int i = Level; i < DataTemp.listActorData.Count; i++)
         {
             if (curExp >= DataTemp.listActorData[i].LevelUpExp)

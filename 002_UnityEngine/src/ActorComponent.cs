@@ -306,6 +306,7 @@ public class ActorComponent : MonoBehaviour
         {
             taskUpdate.Stop();
         }
+        SingletonMono<GameManager>.Instance.ActionOnGamePasueChanged -= InstanceOnActionOnGamePasueChanged;
     }
 
     /// <summary>
@@ -360,6 +361,11 @@ public class ActorComponent : MonoBehaviour
     /// </summary>
     private async void AddShadow()
     {
+        // A reused actor gives its previous shadow back first.
+        if (this.drawTargetObject != null)
+        {
+            PoolManager.Despawn(this.drawTargetObject.gameObject);
+        }
         this.drawTargetObject =
             await PoolManager.Spawn<DrawTargetObject>("Shadows", "Prefabs/GameItem/", Vector3.zero, null);
         this.tranShadow = this.drawTargetObject.transform;
@@ -678,6 +684,7 @@ public class ActorComponent : MonoBehaviour
         {
             yield return new UnityEngine.WaitForSeconds(10f);
         }
+        Actor.ActionOnEatCountChangeEvent -= OnActionOnEatCountChangeEvent;
         SingletonMono<GameManager>.Instance.ActorManager.UnRegisterDieActor(this);
         yieldRecoveryActor = null;
     }

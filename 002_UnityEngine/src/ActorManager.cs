@@ -171,7 +171,8 @@ public class ActorManager
     private List<Transform> listAlphaEffect = new List<Transform>();
     public async void ShowAllAlphaEffect()
     {
-        foreach (var actor in ListActor)
+        // A copy: actors may register, unregister or die while a spawn is awaited.
+        foreach (var actor in ListActor.ToArray())
         {
             if (actor.ActorType == ActorType.Enemy)
             {

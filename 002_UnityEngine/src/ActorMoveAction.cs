@@ -84,9 +84,9 @@ public class ActorMoveAction : Action
         }
 
         disOffset = Vector3.Distance(lastPos, transform.position);
-        // Remaining distance is cut by distance actually travelled, not measured again, so a
-        // moving player target is not followed in distance.
-        dis -= disOffset;
+        // Remaining distance to a custom point is cut by distance actually travelled; to the
+        // player, who moves, it is measured again.
+        dis = mMoveType == MoveType.PlayerPoint ? Vector3.Distance(movePoint, transform.position) : dis - disOffset;
         lastPos = transform.position;
 
         return CheckMove();

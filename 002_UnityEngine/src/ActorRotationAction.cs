@@ -30,8 +30,9 @@ public class ActorRotationAction : Action
     public override void OnStart()
     {
         target = null;
-        // Target.Value must be a transform with an ActorComponent, or this throws.
-        if (Target != null)
+        // An unset Target leaves target null, and the task fails. A set one must have an
+        // ActorComponent.
+        if (Target != null && Target.Value != null)
         {
             target = Target.Value;
             actorComponent = target.GetComponent<ActorComponent>();
@@ -62,9 +63,9 @@ public class ActorRotationAction : Action
 
         //要旋转到的位置
         Quaternion targetRotation = Quaternion.Lerp(transform.rotation, rotation, rotionSpeed * Time.deltaTime);
-        // The Lerp result is combined with the parent's rotation and only its yaw is applied, so
-        // pitch and roll stay as they are.
-        Quaternion trueRot = transform.parent.rotation * targetRotation;
+        // The Lerp result is already a world rotation; only its yaw is applied, so pitch and roll
+        // stay as they are.
+        Quaternion trueRot = targetRotation;
 
         transform.rotation = Quaternion.Euler(new Vector3(transform.eulerAngles.x, trueRot.eulerAngles.y,
             transform.eulerAngles.z));

@@ -176,8 +176,7 @@ public class ActorSpawnPoint : MonoBehaviour
             pos.z += z;
             RaycastHit hitInfo;
             Ray ray = new Ray(pos, -transform.up);
-            // NameToLayer returns a layer index, which is used here directly as the mask bits.
-            LayerMask mask = LayerMask.NameToLayer("Rock");
+            LayerMask mask = LayerMask.GetMask("Rock");
             if (!Physics.Raycast(ray, out hitInfo, 999, mask) || count <= 0)
             {
                 break;
@@ -191,6 +190,7 @@ public class ActorSpawnPoint : MonoBehaviour
         if (enemyData == null)
         {
             Debug.LogError($"===================刷新点 怪物数据错误 id:{DataItem.DataTemp.TargetID}");
+            return null;
         }
 
         ActorComponent actor = await PoolManager.Spawn<ActorComponent>(enemyData.PrefabName,

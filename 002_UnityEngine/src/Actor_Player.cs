@@ -29,11 +29,15 @@ public class Actor_Player : Actor
             }
         }
 
-        // Skin 1 is the default skin; equipping it here applies its attribute bonus once.
+        // Skin 1 is the default skin and already the equipped one; its attribute bonus is applied
+        // here once.
         if (!ListSkin.Contains(1))
         {
             ListSkin.Add(1);
-            OnEquipSkin(DataModuleManger.GetDataModule<ActorSkinDataModule>().GetData(DataTemp.ID, 1));
+            foreach (var item in DataModuleManger.GetDataModule<ActorSkinDataModule>().GetData(DataTemp.ID, 1).DicAddAttribute)
+            {
+                AddAttribute(item.Key, item.Value);
+            }
         }
     }
 

@@ -15,9 +15,8 @@ public class AnimalLookCamera : MonoBehaviour
 
     public async void LoadShow(ActorDataItem actorDataItem)
     {
-        // This is a substring test, not equality. A stored name that contains the new PrefabName
-        // counts as the same model, so only the equipped skin is swapped.
-        if (!string.IsNullOrEmpty(lastItemName) && lastItemName.Contains(actorDataItem.PrefabName))
+        // The same model as last time only swaps the equipped skin.
+        if (!string.IsNullOrEmpty(lastItemName) && lastItemName == actorDataItem.PrefabName)
         {
 
             var player = GameManager.Instance.Player.Actor as Actor_Player;

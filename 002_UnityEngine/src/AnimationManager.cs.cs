@@ -82,6 +82,11 @@ public class AnimationManager : MonoBehaviour
         this.animator.enabled = !isGamePasue;
     }
 
+    void OnDestroy()
+    {
+        SingletonMono<GameManager>.Instance.ActionOnGamePasueChanged -= InstanceOnActionOnGamePasueChanged;
+    }
+
     void OnEnable()
     {
         // Subscriptions are paired with OnDisable so re-enabling does not stack duplicate handlers
@@ -350,8 +355,8 @@ public class AnimationManager : MonoBehaviour
     public void OnBreakEat(bool isOver = false)
     {
         // Returns early when no eat is active, which keeps Kill and the callback below from
-        // running on a null tween or callback.
-        if (!IsEat && !IsPlaying(GetAnimationName(AnimationName.Eating)))
+        // running on a null tween or callback. The Eating state can still play after an eat ended.
+        if (eatCallBack == null)
         {
             return;
         }

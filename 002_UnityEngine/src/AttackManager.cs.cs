@@ -83,7 +83,7 @@ public class AttackManager : MonoBehaviour
 
     public bool SpecialAttack()
     {
-        if (AttackBase())
+        if (AttackBase(true))
         {
             return animationManager.SpecialAttackAnim(() => AttackCallBack(true));
         }
@@ -93,13 +93,13 @@ public class AttackManager : MonoBehaviour
     /// <summary>
     /// 攻击前的检查
     /// </summary>
-    private bool AttackBase()
+    private bool AttackBase(bool isSpecial = false)
     {
         if (actorComponent.Actor.IsDie)
         {
             return false;
         }
-        if (actorComponent.ActorType == ActorType.Player && actorComponent.Actor.CurEnergy < actorComponent.Actor.AttackCost)
+        if (actorComponent.ActorType == ActorType.Player && actorComponent.Actor.CurEnergy < (isSpecial ? actorComponent.Actor.SpecialAttackCost : actorComponent.Actor.AttackCost))
         {
             return false;
         }
@@ -145,11 +145,12 @@ public class AttackManager : MonoBehaviour
     /// </summary>
     private IEnumerator YiedlRotate()
     {
-        while (SingletonMono<GameManager>.Instance.NowSelectEnemy != null && !IsCanAttackActor(SingletonMono<GameManager>.Instance.NowSelectEnemy))
+        // Turning ends with the attack or skill, since it cannot bring a target beyond range.
+        while (animationManager.IsAnimation && SingletonMono<GameManager>.Instance.NowSelectEnemy != null && !IsCanAttackActor(SingletonMono<GameManager>.Instance.NowSelectEnemy))
         {
             var rotation = Quaternion.LookRotation((SingletonMono<GameManager>.Instance.NowSelectEnemy.transform.position - this.transform.position).normalized);
             var rot = Quaternion.Lerp(this.transform.rotation, rotation, AttackRotationSpeed * Time.deltaTime);
-            var eulerRot = this.transform.parent.rotation * rot;
+            var eulerRot = rot;
             // Only the yaw is applied, keeping the current pitch and roll so the body never tilts
             // toward the target.
             this.transform.rotation = Quaternion.Euler(new Vector3(this.transform.eulerAngles.x, eulerRot.eulerAngles.y, transform.eulerAngles.z));

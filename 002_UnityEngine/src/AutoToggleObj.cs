@@ -34,8 +34,10 @@ public class AutoToggleObj : MonoBehaviour, IPointerDownHandler
         if (!_toggle.interactable && disable != null)
         {
             disable.SetActive(true);
-            select.SetActive(false);
-            unselect.SetActive(false);
+            if (select)
+                select.SetActive(false);
+            if (unselect)
+                unselect.SetActive(false);
         }
         // Toggle raises no event when interactable changes, so the value is kept for Update to
         // spot the change and redraw.

@@ -1,7 +1,5 @@
 /// <summary>
-/// Constants are compared as strings, so constants sharing a value cannot be told apart by a
-/// listener. APPLICATION_FOCUS, APPLICATION_Quit and ON_GAME_TIMER all equal APPLICATION_PAUSE, so
-/// any of them reaches listeners registered under the others.
+/// Constants are compared as strings, so each has its own value.
 /// </summary>
 public class EventNames
 {
@@ -12,15 +10,15 @@ public class EventNames
     /// <summary>
     /// 抛掉事件名字
     /// </summary>
-    public const string APPLICATION_FOCUS = "APPLICATION_PAUSE";
+    public const string APPLICATION_FOCUS = "APPLICATION_FOCUS";
     /// <summary>
     /// 退出游戏
     /// </summary>
-    public const string APPLICATION_Quit = "APPLICATION_PAUSE";
+    public const string APPLICATION_Quit = "APPLICATION_Quit";
     /// <summary>
     /// 游戏时间事件
     /// </summary>
-    public const string ON_GAME_TIMER = "APPLICATION_PAUSE";
+    public const string ON_GAME_TIMER = "ON_GAME_TIMER";
 
     /// <summary>
     /// 游戏物品变化

@@ -338,12 +338,17 @@ public class GameManager : SingletonMono<GameManager>
         {
             picCameraMask.SetActive(true);
             ActorManager.ShowAllAlphaEffect();
-            // The reveal lasts 3 seconds from the end of the scan and is not cancelled, so
-            // triggering the skill again before then starts a second timer that also turns the
-            // effect off.
-            StartCoroutine(StopSkillHawkeye());
+            // The reveal lasts 3 seconds from the end of the latest scan; an earlier timer is
+            // cancelled.
+            if (coroutineHawkeye != null)
+            {
+                StopCoroutine(coroutineHawkeye);
+            }
+            coroutineHawkeye = StartCoroutine(StopSkillHawkeye());
         });
     }
+
+    private Coroutine coroutineHawkeye;
 
     IEnumerator StopSkillHawkeye()
     {

@@ -69,19 +69,20 @@ public class LorbetraSdkUtil : MonoBehaviour
     public void CreateAd(string adPostionName, System.Action<bool> callback = null)
     {
         // Registered before the Java call, so a result is delivered even if it arrives quickly.
-        // The callback stays registered even when the call throws.
+        // When the call throws, the callback is told the ad failed.
         callbackMap[adPostionName] = callback;
         try
         {
             using (AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                AndroidJavaObject jo = ajc.GetStatic<AndroidJavaObject>("currentActivity");
+                using AndroidJavaObject jo = ajc.GetStatic<AndroidJavaObject>("currentActivity");
                 jo.Call("unityShowAd", adPostionName, CALLBACK_OBJ, "OnAdCallback");
             }
         }
         catch (Exception ex)
         {
             Debug.LogError("Unity-ShowAD:" + ex);
+            callback?.Invoke(false);
         }
     }
 
@@ -92,7 +93,7 @@ public class LorbetraSdkUtil : MonoBehaviour
         {
             using (AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                AndroidJavaObject jo = ajc.GetStatic<AndroidJavaObject>("currentActivity");
+                using AndroidJavaObject jo = ajc.GetStatic<AndroidJavaObject>("currentActivity");
                 isEnabled = jo.Call<bool>("unityIsEnabledAd", adPostionName);
             }
         }
@@ -115,7 +116,7 @@ public class LorbetraSdkUtil : MonoBehaviour
         {
             using (AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                AndroidJavaObject jo = ajc.GetStatic<AndroidJavaObject>("currentActivity");
+                using AndroidJavaObject jo = ajc.GetStatic<AndroidJavaObject>("currentActivity");
                 jo.Call("unityLogEvent", key, value);
             }
         }
@@ -131,10 +132,10 @@ public class LorbetraSdkUtil : MonoBehaviour
         {
             using (AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                AndroidJavaObject jo = ajc.GetStatic<AndroidJavaObject>("currentActivity");
+                using AndroidJavaObject jo = ajc.GetStatic<AndroidJavaObject>("currentActivity");
                 // The host app supplies the map. Every pair is put into it before the event is
                 // sent with it.
-                AndroidJavaObject map = jo.Call<AndroidJavaObject>("unityLogEventMap");
+                using AndroidJavaObject map = jo.Call<AndroidJavaObject>("unityLogEventMap");
                 foreach (var item in dic)
                 {
                     map.Call("put", item.Key, item.Value);

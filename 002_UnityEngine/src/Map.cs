@@ -119,8 +119,7 @@ public class Map : MonoBehaviour
     {
         float axis_M = Input.GetAxis("Mouse ScrollWheel");
         #region 双指按下检测
-        // The first finger's start is stored so the pinch distance can be measured when the second
-        // finger lands.
+        // The pinch distance is measured from both fingers' positions when the second finger lands.
         if (Input.touchCount == 1)
         {
             if (Input.GetTouch(0).phase == TouchPhase.Began)
@@ -135,7 +134,7 @@ public class Map : MonoBehaviour
             if (Input.GetTouch(1).phase == TouchPhase.Began)
             {
                 posStartPoint2 = Input.GetTouch(1).position;
-                distancStart = Vector2.Distance(posStartPoint1, posStartPoint2);
+                distancStart = Vector2.Distance(Input.GetTouch(0).position, posStartPoint2);
             }
         }
         #endregion
@@ -221,10 +220,11 @@ public class Map : MonoBehaviour
                 Quaternion tempRo = transform.rotation;
                 Vector3 tempPos = transform.position;
                 // Pitch is tried first and undone if eulerAngles.x leaves rangRotate. That value
-                // lies in 0..360, so the limits use that range.
+                // lies in 0..360, so the limits use that range. Past straight down it turns back
+                // below 90 while the camera flips upside down, so a flip is undone too.
                 transform.RotateAround(hit.point, transform.right, rotateY);
                 Vector3 ro = transform.eulerAngles;
-                if (ro.x < rangRotate.x || ro.x > rangRotate.y)
+                if (ro.x < rangRotate.x || ro.x > rangRotate.y || transform.up.y < 0)
                 {
                     transform.rotation = tempRo;
                     transform.position = tempPos;

@@ -31,12 +31,16 @@ public class PopupBoxTipUI : PopupBoxUIBase
     {
         this.Show(true);
         base.Open();
-        // The tip grows from zero to full scale over animTime. Any earlier grow tween is killed so
-        // two tweens don't fight over the scale.
+        // The tip grows from zero to full scale over animTime. Any earlier grow or shrink tween is
+        // killed so two tweens don't fight over the scale, and a shrink does not close the new tip.
         this.transform.localScale = Vector3.zero;
         if (_tweenerOpen != null)
         {
             _tweenerOpen.Kill();
+        }
+        if (_tweenerClose != null)
+        {
+            _tweenerClose.Kill();
         }
 
         _tweenerOpen = DOTween.To(() => Vector3.zero, x => transform.localScale = x, Vector3.one, animTime);

@@ -47,9 +47,8 @@ public class ReFreshDataModule : DataModuleBase<ReFreshDataModule, ReFresh_Item,
     /// <returns></returns>
     public ReFreshDataItem GetItemRandom()
     {
-        // The integer Range max is exclusive, so with Count 5 the keys drawn are 0 to 3. Because
-        // the draw is used as an Index key, the lookup throws unless entries are indexed from 0.
-        return dicDataItem[UnityEngine.Random.Range(0, dicDataItem.Count - 1)];
+        // The integer Range max is exclusive, so every row can be drawn.
+        return listData[UnityEngine.Random.Range(0, listData.Count)];
     }
     /// <summary>
     /// 获取数量

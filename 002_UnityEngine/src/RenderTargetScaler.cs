@@ -28,6 +28,15 @@ public class RenderTargetScaler : MonoBehaviour
         Setup();
     }
 
+    void OnDestroy()
+    {
+        if (_frameBuffer != null)
+        {
+            _frameBuffer.Release();
+            Destroy(_frameBuffer);
+        }
+    }
+
     private void Initialize()
     {
         _camera = GetComponent<Camera>();

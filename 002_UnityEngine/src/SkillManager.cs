@@ -108,7 +108,8 @@ public class SkillManager
     public int SlotEquipId(int slotIndex)
     {
         int value = -1;
-        slotEquip.TryGetValue(slotIndex, out value);
+        if (!slotEquip.TryGetValue(slotIndex, out value))
+            value = -1;
         return value;
     }
 

@@ -124,15 +124,15 @@ public class SoundManager : SingleBase<SoundManager>
     }
 
     /// <summary>
-    /// Does nothing when sound is off or the clip loads as null. BGM and effects each get their own
-    /// AudioSource on SoundObj.
+    /// Does nothing when sound is off, also if it was turned off while the clip loaded, or the clip
+    /// loads as null. BGM and effects each get their own AudioSource on SoundObj.
     /// </summary>
     public async void PlaySound(string soundName, bool isBgm = false)
     {
         if (IsSound)
         {
             AudioClip audioClip = await ResourcesManager.GetAudioClip(soundName);
-            if (audioClip == null)
+            if (audioClip == null || !IsSound)
                 return;
             if (isBgm)
             {

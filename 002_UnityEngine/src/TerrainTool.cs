@@ -25,7 +25,8 @@ public class TerrainTool : MonoBehaviour
                 // by its size. For example, x 0.25 on a 1000-wide terrain gives 250. Only the
                 // height adds this object's position.
                 tran.position = new Vector3(treeInstance.position.x * v.x, treeInstance.position.y * v.y + transform.position.y, treeInstance.position.z * v.z);
-                tran.eulerAngles = new Vector3(0, treeInstance.rotation, 0);
+                // The instance rotation is in radians.
+                tran.eulerAngles = new Vector3(0, treeInstance.rotation * Mathf.Rad2Deg, 0);
             }
         }
     }

@@ -11,8 +11,9 @@ public static class TouchUtility
         {
             if (Application.isEditor)
             {
-                // GetMouseButtonDown is included so the press frame also counts as a touch.
-                if (Input.GetMouseButton(0) || Input.GetMouseButtonDown(0))
+                // GetMouseButtonDown and GetMouseButtonUp are included so the press and release
+                // frames also count as a touch.
+                if (Input.GetMouseButton(0) || Input.GetMouseButtonDown(0) || Input.GetMouseButtonUp(0))
                 {
                     return 1;
                 }

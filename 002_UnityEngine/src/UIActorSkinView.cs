@@ -155,9 +155,11 @@ public class UIActorSkinView: UIBase
             {
                 listSkillIcon[i].enabled = true;
                 var dataSkill = _skillTreeDataModule.GetData(data.ListSkillID[i]);
-                // Awaits inside the loop, so icons fill one after another and a quick reselect can
-                // mix icons of two skins.
+                // Awaits inside the loop, so icons fill one after another; a reselect during a load
+                // ends this refresh.
                 var spriteAtlas = await ResourcesManager.GetSpriteAtlas("UISkillIcon");
+                if (SelectSkinData != data)
+                    return;
                 listSkillIcon[i].sprite = spriteAtlas.GetSprite(dataSkill.DataTemp.Icon);
             }
             else

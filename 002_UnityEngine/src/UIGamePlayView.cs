@@ -209,15 +209,15 @@ public class UIGamePlayView : UIBase
     }
 
     /// <summary>
-    /// The selection handler is called with the current enemy so the target panel matches a
-    /// selection made while the view was closed.
+    /// The selection handlers are called with the current enemies so the target panel and the eat
+    /// button match selections made while the view was closed.
     /// </summary>
     protected override void Open(params object[] values)
     {
         base.Open(values);
         RefreshView();
         InstanceOnActionOnSelectEnemyChanged(SingletonMono<GameManager>.Instance.NowSelectEnemy);
-        btnEat.gameObject.SetActive(false);
+        InstanceOnActionOnEatSelectEnemyChanged(SingletonMono<GameManager>.Instance.NowEatSelectEnemy);
         if (SingletonMono<GameManager>.Instance.GameTaskManager != null)
         {
             SingleBase<UIManager>.getInstance.Open<UITaskView>();
@@ -381,8 +381,7 @@ public class UIGamePlayView : UIBase
     }
 
     /// <summary>
-    /// Same single-subscription rule as the boss path: switching straight from one enemy to another
-    /// keeps the first one in selectEnemy and its hit handler.
+    /// Switching straight from one enemy to another moves the hit handler to the new one.
     /// </summary>
     private void InstanceOnActionOnSelectEnemyChanged(ActorComponent obj)
     {
@@ -703,6 +702,7 @@ public class UIGamePlayView : UIBase
     public float posScal = 5;
 
     private int countActor;
+    private int countRefreshMap;
     private ActorComponent tempActor;
     private Vector3 tempPos;
     private Vector3 playerPos;
@@ -715,10 +715,11 @@ public class UIGamePlayView : UIBase
     /// Rebuilds the radar markers from scratch: returns every pooled marker, then spawns one per
     /// enemy in listActor. Runs on every actor count or task change. Because it awaits the atlas
     /// and each spawn, Update can run while the list is only partly filled; Update copes by
-    /// stopping at listPicEnemy.Count.
+    /// stopping at listPicEnemy.Count. A rebuild started later ends an earlier one at its next await.
     /// </summary>
     private async void RefreshMapPlayer()
     {
+        int refresh = ++countRefreshMap;
         foreach (Image target in listPicEnemy)
         {
             PoolManager.Despawn(target.gameObject);
@@ -731,6 +732,8 @@ public class UIGamePlayView : UIBase
         if (atlasUI == null)
         {
             atlasUI = await ResourcesManager.GetSpriteAtlas("UIAtlas");
+            if (refresh != countRefreshMap)
+                return;
         }
 
         for (int i = 0; i < countActor; i++)
@@ -740,6 +743,11 @@ public class UIGamePlayView : UIBase
             {
                 var picEnemy = await PoolManager.Spawn<Image>("picEnemy", "Prefabs/UI/Item/",
                     Vector3.zero, tranGroupMapPlayers);
+                if (refresh != countRefreshMap)
+                {
+                    PoolManager.Despawn(picEnemy.gameObject);
+                    return;
+                }
                 listPicEnemy.Add(picEnemy);
                 picEnemy.transform.localScale = Vector3.one;
             }

@@ -77,12 +77,15 @@ public class UIHandBookView : UIBase
         OnTogEnemyChanged(true);
     }
 
+    private HandBookDataItem selectData;
+
     /// <summary>
-    /// async void: the decoration branch awaits an atlas load, so a selection made during the load
-    /// can be overwritten when the load finishes.
+    /// async void: the decoration branch awaits an atlas load, and stops there when another entry
+    /// was selected during the load.
     /// </summary>
     private async void ListHandBookOnOnActionSelectionChanged(int index, HandBookDataItem data)
     {
+        selectData = data;
         picHomeItem.gameObject.SetActive(false);
         picItem.gameObject.SetActive(false);
      
@@ -114,6 +117,8 @@ public class UIHandBookView : UIBase
             picHomeItem.gameObject.SetActive(true);
      
             var _atlas = await ResourcesManager.GetSpriteAtlas("UIHomeItem");
+            if (selectData != data)
+                return;
             picHomeItem.sprite = _atlas.GetSprite(data.AccessoriesItem.DataTemp.ShowPrefab);
             lblInfo.text = data.AccessoriesItem.DataTemp.ItemDes;
             lblName.text = data.AccessoriesItem.DataTemp.ItemName;

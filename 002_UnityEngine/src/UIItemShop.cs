@@ -103,6 +103,8 @@ public class UIItemShop : FancyScrollRectCell<ShopDataItem, FancyScrollRectConte
 
     protected async void RefreshUI()
     {
+        // A later UpdateContent of this recycled cell ends this refresh at its await.
+        var item = data;
         if (picItemIcon)
         {
             // Only accessories and skins set canBuy. Any other type keeps the value from this
@@ -113,6 +115,8 @@ public class UIItemShop : FancyScrollRectCell<ShopDataItem, FancyScrollRectConte
                 case GameItemType.ItemAccessories:
                     var dataItem = DataModuleManger.GetDataModule<AccessoriesDataModule>().GetData(data.DataTemp.ItemID);
                     var atlas=await ResourcesManager.GetSpriteAtlas("UIHomeItem");
+                    if (item != data)
+                        return;
                     picItemIcon.sprite = atlas.GetSprite(dataItem.DataTemp.ShowPrefab) ;
                     lblName.text = dataItem.DataTemp.ItemName ;
                     canBuy = !SingletonMono<GameManager>.Instance.GameData.ContainsItemAccessories(dataItem.DataTemp.ID);
@@ -123,6 +127,8 @@ public class UIItemShop : FancyScrollRectCell<ShopDataItem, FancyScrollRectConte
                     Actor_Player player = SingletonMono<GameManager>.Instance.Player.Actor as Actor_Player ;
                     var itemSkin = DataModuleManger.GetDataModule<ActorSkinDataModule>().GetData(player.DataTemp.ID,data.DataTemp.ItemID) ;
                     var atlasSkin=await ResourcesManager.GetSpriteAtlas("UIAtlasSkin");
+                    if (item != data)
+                        return;
                     picItemIcon.sprite = atlasSkin.GetSprite(itemSkin.DataTemp.Icon);
                     lblName.text = itemSkin.DataTemp.Name ;
                     canBuy = !player.IsHaveSkin(itemSkin.DataTemp.ID);

@@ -59,6 +59,17 @@ public class UIItemTask : UIBase
         IsFindState = false;
     }
 
+    private void OnDestroy()
+    {
+        SingletonMono<GameManager>.Instance.GameTaskManager.ActionOnTaskValueChanged -= InstanceOnActionOnTaskValueChanged;
+        SingletonMono<GameManager>.Instance.ActionOnEnterHome -= InstanceOnActionOnEnterHome;
+        SingletonMono<GameManager>.Instance.ActionOnBackToWorld -= InstanceOnActionOnBackToWorld;
+        if (ActorSpawnPointManager.Instance != null)
+        {
+            ActorSpawnPointManager.Instance.ActionOnFindTaskChange -= ActionOnFindTaskChange;
+        }
+    }
+
 
     public bool IsFindState
     {

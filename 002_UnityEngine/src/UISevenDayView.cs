@@ -64,8 +64,8 @@ public class UISevenDayView : UIBase
         for (int i = 0; i < 7; i++)
         {
             listBtnDay[i].Refresh(modelInstance[i]);
-            // This runs on every Open and adds the handler again each time, so one click can call
-            // CanAllGet several times.
+            // This runs on every Open; removing first keeps one handler per slot.
+            listBtnDay[i].ActionOnDayClick -= OnActionOnDayClick;
             listBtnDay[i].ActionOnDayClick += OnActionOnDayClick;
         }
     }
@@ -92,9 +92,8 @@ public class UISevenDayView : UIBase
                 else
                 {
                     var dt = DateTime.Parse(GameManager.Instance.GameData.lastStartGameTime, CultureInfo.InvariantCulture);
-                    // Only the day of the month is compared, so the same date in different months
-                    // counts as the same day.
-                    if (dt.Day != time.Day)
+                    // The whole date is compared, so the same day of another month is a new day.
+                    if (dt.Date != time.Date)
                     {
                         GameManager.Instance.GameData.numSevenDay += 1;
                         // The daily gift count resets together with the sign-in day.

@@ -59,6 +59,10 @@ public class HudTests : GameTest
 
         PopupBoxManager.ShowTip("tip");
         Assert.Contains("lblText \"tip\"", Screen());
+        Run("wait 1");
+        PopupBoxManager.ShowTip("second tip");
+        Run("wait 0.9");
+        Assert.Contains("lblText \"second tip\"", Screen());
         Run("wait 2");
         Assert.DoesNotContain("tip", Screen());
     }

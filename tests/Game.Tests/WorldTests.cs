@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -116,6 +117,14 @@ public class WorldTests : GameTest
         Assert.Equal(other.transform.position.x, decal.x, 1);
         Assert.Equal(0, decal.y, 1);
 
+        // The attack turns the player toward the target beyond its range, and the turning ends with it.
+        Run("click btnAttack");
+        Host.Wait(1.5f);
+        Assert.True(GM.Player.transform.eulerAngles.y > 10);
+        GM.Player.transform.rotation = Quaternion.identity;
+        Host.Wait(0.5f);
+        Assert.Equal(0, GM.Player.transform.eulerAngles.y, 1);
+
         Run("click togLock");
         Host.Wait(0.2f);
         var look = other.transform.position - GM.mainCamera.transform.position;
@@ -149,6 +158,15 @@ public class WorldTests : GameTest
         Assert.Equal(25 + 5, PlayerActor.CurExp);
         Assert.True(PlayerActor.CurEnergy > energy && PlayerActor.CurHp >= hp);
         Assert.DoesNotContain("btnEat", Screen());
+
+        // A death just as an eat ends, while the eating animation still plays.
+        var second = EnemyInFront(101, RabbitPoint + -Vector3.forward * 3);
+        second.Actor.OnHit(PlayerActor, 100);
+        second.Actor.ActionOnEatCountChangeEvent += _ => PlayerActor.OnHit(PlayerActor, 1000);
+        Host.Wait(0.2f);
+        Run("click btnEat");
+        Run("wait 1.7");
+        Assert.True(PlayerActor.IsDie);
     }
 
     [Fact]
@@ -223,8 +241,13 @@ public class WorldTests : GameTest
     {
         Play();
         Assert.Empty(Living(101));
+        // A rock under most of the area: the enemies spawn beside it.
+        var rock = new GameObject("Rock") { layer = LayerMask.NameToLayer("Rock") };
+        rock.transform.position = RabbitPoint + new Vector3(-1, -0.25f, 0);
+        rock.AddComponent<BoxCollider>().size = new Vector3(6, 0.5f, 8);
         PutPlayer(RabbitPoint + -Vector3.forward * 9);
         Assert.Equal(3, Living(101).Length);
+        Assert.All(Living(101), r => Assert.True(r.transform.position.x > 1.5f, "x " + r.transform.position.x));
         Assert.All(Living(101), r => Assert.Equal("ActorSpawnPoint0", r.transform.parent.name));
         Assert.Empty(Living(102));
         var start = Living(101).Select(r => r.transform.position).ToArray();
@@ -246,6 +269,26 @@ public class WorldTests : GameTest
         Host.Wait(8);
         Assert.True(PlayerActor.CurHp < PlayerActor.MaxHp);
         Assert.Contains($"lblHp \"{PlayerActor.CurHp}/100\"", Screen());
+
+        // A player who steps up beside the chasing boar is not run into.
+        var boar = EnemyInFront(102, BoarPoint + -Vector3.forward * 6);
+        boar.transform.position = GM.Player.transform.position + Vector3.forward * 6;
+        boar.BehaviorTree.enabled = true;
+        Host.Wait(0.4f);
+        GM.Player.transform.position = boar.transform.position + Vector3.right * 1.2f;
+        Host.Wait(0.3f);
+        Assert.True(Vector3.Distance(boar.transform.position, GM.Player.transform.position) > 1);
+
+        // Beside the player but with its side to it, under a turned spawn point, it turns to bite.
+        GameObject.Find("ActorSpawnPoint1").transform.rotation = Quaternion.Euler(0, 180, 0);
+        boar = EnemyInFront(102, BoarPoint + -Vector3.forward * 6);
+        boar.transform.rotation = Quaternion.Euler(0, -90, 0);
+        Host.Wait(1.5f);
+        int bites = 0;
+        PlayerActor.ActionOnHitEvent += attacker => bites += attacker == boar.Actor ? 1 : 0;
+        boar.BehaviorTree.enabled = true;
+        Host.Wait(4);
+        Assert.True(bites > 0);
     }
 
     [Fact]
@@ -303,6 +346,7 @@ public class WorldTests : GameTest
     public void DoorLeadsHomeAndHomeDoorLeadsBack()
     {
         Play();
+        PutPlayer(RabbitPoint);
         PutPlayer(new Vector3(20, 0, -12));
         Run("joystick 0 1");
         Host.Wait(1.5f);
@@ -310,6 +354,8 @@ public class WorldTests : GameTest
         Host.Wait(4);
         Assert.Equal("Home", SceneManager.GetActiveScene().name);
         Assert.Contains("== UIGamePlayView", Screen());
+        var pause = (System.Delegate)typeof(GameManager).GetField("ActionOnGamePasueChanged", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(GM);
+        Assert.All(pause.GetInvocationList(), d => Assert.True((Object)d.Target != null));
         PutPlayer(new Vector3(0, 0, 5));
         Assert.Equal(2, Living(101).Length);
 
@@ -337,6 +383,10 @@ public class WorldTests : GameTest
         Run("click btnGetMy");
         Host.Wait(2.5f);
         Assert.Equal(centred.z, map.position.z, 1);
+        // Turning the view down past straight down is undone, so it never flips over.
+        Run("click togRotate");
+        Run("drag btnClose btnGetMy");
+        Assert.True(map.up.y > -0.01f);
         Run("click btnClose");
         Host.Wait(1);
         Assert.DoesNotContain("== UIMapView", Screen());
@@ -371,6 +421,10 @@ public class WorldTests : GameTest
         Assert.Equal(10, PlayerActor.CurExp);
         Assert.Equal(points + 5, GM.GameData.SkillPoint);
         Assert.Equal(PlayerActor.MaxHp, PlayerActor.CurHp);
+
+        PlayerActor.OnAddExp(120 + 160 + 200 + 250 + 300 + 360 + 420, AddExpType.Reward);
+        Assert.Equal(10, PlayerActor.Level);
+        Assert.Equal(10, PlayerActor.CurExp);
     }
 
     [Fact]

@@ -47,10 +47,8 @@ namespace Data
         /// <returns></returns>
         public NewUserGuideDataItem GetItemRandom()
         { 
-            // Random.Range with int arguments excludes the upper bound, so with Count 3 this draws
-            // key 0 or 1. The draw is used as a key, so it finds an item only when IDs run from 0
-            // upward; an empty table gives Range(0, -1).
-            return this.ir[Random.Range(0,this.ir.Count - 1)];
+            // Random.Range with int arguments excludes the upper bound, so every row can be drawn.
+            return this.listData[Random.Range(0,this.listData.Count)];
         }
         /// <summary>
         /// 获取新手引导的数量

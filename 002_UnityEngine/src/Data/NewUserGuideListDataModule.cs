@@ -46,10 +46,8 @@ namespace Data
         /// <returns></returns>
         public NewUserGuideListDataItem GetItemRandom()
         { 
-            // Integer Random.Range excludes its max, so with Count 4 the keys drawn are 0 to 2.
-            // The value is a dictionary key, so the lookup throws unless an entry with that key
-            // exists.
-            return this.ir[Random.Range(0,this.ir.Count - 1)];
+            // Integer Random.Range excludes its max, so every row can be drawn.
+            return this.listData[Random.Range(0,this.listData.Count)];
         }
         /// <summary>
         /// 获取新手引导的数量

@@ -171,13 +171,13 @@ namespace FIMSpace.GroundFitter
                 mainCamera = Camera.main;
             }
             // 在正在攻击或死亡时不能再改变其移动方向
-            if (!_actorComponent.AnimationManager.IsAnimation
-                && !_actorComponent.Actor.IsDie)
+            if (_actorComponent == null || (!_actorComponent.AnimationManager.IsAnimation
+                && !_actorComponent.Actor.IsDie))
             {
                 // Forward is flattened onto the ground plane and renormalized so camera pitch does
                 // not slow movement, e.g. forward (0, -0.6, 0.8) becomes (0, 0, 1).
                 if (mainCamera != null
-                    && _actorComponent.ActorType == ActorType.Character)
+                    && (_actorComponent == null || _actorComponent.ActorType == ActorType.Character))
                 {
                     // 适应摄像机朝向
                     m_CamForward = Vector3.Scale(mainCamera.transform.forward, new Vector3(1, 0, 1)).normalized;
