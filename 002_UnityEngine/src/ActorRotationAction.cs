@@ -65,9 +65,7 @@ public class ActorRotationAction : Action
         Quaternion targetRotation = Quaternion.Lerp(transform.rotation, rotation, rotionSpeed * Time.deltaTime);
         // The Lerp result is already a world rotation; only its yaw is applied, so pitch and roll
         // stay as they are.
-        Quaternion trueRot = targetRotation;
-
-        transform.rotation = Quaternion.Euler(new Vector3(transform.eulerAngles.x, trueRot.eulerAngles.y,
+        transform.rotation = Quaternion.Euler(new Vector3(transform.eulerAngles.x, targetRotation.eulerAngles.y,
             transform.eulerAngles.z));
         
         

@@ -150,10 +150,9 @@ public class AttackManager : MonoBehaviour
         {
             var rotation = Quaternion.LookRotation((SingletonMono<GameManager>.Instance.NowSelectEnemy.transform.position - this.transform.position).normalized);
             var rot = Quaternion.Lerp(this.transform.rotation, rotation, AttackRotationSpeed * Time.deltaTime);
-            var eulerRot = rot;
             // Only the yaw is applied, keeping the current pitch and roll so the body never tilts
             // toward the target.
-            this.transform.rotation = Quaternion.Euler(new Vector3(this.transform.eulerAngles.x, eulerRot.eulerAngles.y, transform.eulerAngles.z));
+            this.transform.rotation = Quaternion.Euler(new Vector3(this.transform.eulerAngles.x, rot.eulerAngles.y, transform.eulerAngles.z));
             yield return null;
         }
     }

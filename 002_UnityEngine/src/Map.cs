@@ -119,7 +119,8 @@ public class Map : MonoBehaviour
     {
         float axis_M = Input.GetAxis("Mouse ScrollWheel");
         #region 双指按下检测
-        // The pinch distance is measured from both fingers' positions when the second finger lands.
+        // The first finger's position is stored again when the second finger lands, so the pinch
+        // distance is measured from where both fingers are then.
         if (Input.touchCount == 1)
         {
             if (Input.GetTouch(0).phase == TouchPhase.Began)
@@ -133,8 +134,9 @@ public class Map : MonoBehaviour
         {
             if (Input.GetTouch(1).phase == TouchPhase.Began)
             {
+                posStartPoint1 = Input.GetTouch(0).position;
                 posStartPoint2 = Input.GetTouch(1).position;
-                distancStart = Vector2.Distance(Input.GetTouch(0).position, posStartPoint2);
+                distancStart = Vector2.Distance(posStartPoint1, posStartPoint2);
             }
         }
         #endregion

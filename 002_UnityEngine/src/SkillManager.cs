@@ -107,10 +107,7 @@ public class SkillManager
     }
     public int SlotEquipId(int slotIndex)
     {
-        int value = -1;
-        if (!slotEquip.TryGetValue(slotIndex, out value))
-            value = -1;
-        return value;
+        return slotEquip.TryGetValue(slotIndex, out int value) ? value : -1;
     }
 
 
