@@ -9,13 +9,13 @@ public class AccessoriesDataModule : DataModuleBase<AccessoriesDataModule, Acces
     {
         for (int i = 0; i < listData.Count; i++)
         {
-            this.ir[listData[i].DataTemp.ID] = listData[i];
+            this.dicData[listData[i].DataTemp.ID] = listData[i];
         }
     }
 
     public AccessoriesDataItem GetData(int id)
     {
-        this.ir.TryGetValue(id, out AccessoriesDataItem item);
+        this.dicData.TryGetValue(id, out AccessoriesDataItem item);
         return item;
     }
 }

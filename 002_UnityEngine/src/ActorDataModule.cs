@@ -10,11 +10,11 @@ public class ActorDataModule : DataModuleBase<ActorDataModule, Actor_Item, Actor
     {
         for (int i = 0; i < listData.Count; i++)
         {
-            this.ir[listData[i].ID] = listData[i];
+            this.dicData[listData[i].ID] = listData[i];
         }
         foreach (Level_Item row in DataModuleManger.localModelManager.GetLevel_ItemModelInstance().GetAllElements())
         {
-            this.ir[row.ActorId].listActorData[row.Level] = row;
+            this.dicData[row.ActorId].listActorData[row.Level] = row;
         }
     }
 
@@ -23,7 +23,7 @@ public class ActorDataModule : DataModuleBase<ActorDataModule, Actor_Item, Actor
     /// </summary>
     public ActorDataItem GetData(int id, ActorType type)
     {
-        if (this.ir.TryGetValue(id, out ActorDataItem item) && item.DataTemp.ActorType == (int)type)
+        if (this.dicData.TryGetValue(id, out ActorDataItem item) && item.DataTemp.ActorType == (int)type)
             return item;
         return null;
     }

@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// 数据模块基类: wraps every record of one table in an item; subclasses fill ir with their key.
+/// 数据模块基类: wraps every record of one table in an item; subclasses fill dicData with their key.
 /// </summary>
 public abstract class DataModuleBase<TModule, TBean, TItem> : IDataModuleBase where TItem : DataItemBase<TBean>
 {
     protected List<TItem> listData = new List<TItem>();
 
-    protected Dictionary<int, TItem> ir = new Dictionary<int, TItem>();
+    protected Dictionary<int, TItem> dicData = new Dictionary<int, TItem>();
 
     protected DataModuleBase(IList<TBean> list)
     {

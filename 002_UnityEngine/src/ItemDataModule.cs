@@ -9,13 +9,13 @@ public class ItemDataModule : DataModuleBase<ItemDataModule, Item_Item, ItemData
     {
         for (int i = 0; i < listData.Count; i++)
         {
-            this.ir[listData[i].DataTemp.ID] = listData[i];
+            this.dicData[listData[i].DataTemp.ID] = listData[i];
         }
     }
 
     public ItemDataItem GetData(int id)
     {
-        this.ir.TryGetValue(id, out ItemDataItem item);
+        this.dicData.TryGetValue(id, out ItemDataItem item);
         return item;
     }
 }

@@ -19,12 +19,12 @@ public class LanguageDataModule : DataModuleBase<LanguageDataModule, Language_It
         for (int i = 0; i < listData.Count; i++)
         {
             //装载数据
-            this.ir[listData[i].DataTemp.id] = listData[i];
+            this.dicData[listData[i].DataTemp.id] = listData[i];
         }
         //读取配置
         var listCongfigModel = DataModuleManger.localModelManager.GetLanguage_ConfigModelInstance().GetAllElements();
         // Language configs are kept in their own map keyed by ID, separate from the text items
-        // held in ir.
+        // held in dicData.
         for (int i = 0; i < listCongfigModel.Count; i++)
         {
             // The wrapper casts EnumIndex to LanguageType once, here, so callers read the enum
@@ -43,9 +43,9 @@ public class LanguageDataModule : DataModuleBase<LanguageDataModule, Language_It
     public LanguageDataItem GetItemDataById(int id)
     {
         // Returns null for an unknown id instead of throwing, so callers must check the result.
-        if (this.ir.ContainsKey(id))
+        if (this.dicData.ContainsKey(id))
         {
-            return this.ir[id];
+            return this.dicData[id];
         }
         else
             return null;

@@ -10,7 +10,7 @@ public class ReFreshDataModule : DataModuleBase<ReFreshDataModule, ReFresh_Item,
 {
     /// <summary>
     /// Items are keyed by DataTemp.Index rather than an ID field, in this map and not in the base
-    /// ir.
+    /// dicData.
     /// </summary>
     private Dictionary<int, ReFreshDataItem> dicDataItem = new Dictionary<int, ReFreshDataItem>();
     /// <summary>

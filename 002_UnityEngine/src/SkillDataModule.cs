@@ -11,17 +11,17 @@ public class SkillDataModule : DataModuleBase<SkillDataModule, Skill_Item, Skill
     {
         for (int i = 0; i < listData.Count; i++)
         {
-            this.ir[listData[i].DataTemp.ID] = listData[i];
+            this.dicData[listData[i].DataTemp.ID] = listData[i];
         }
         foreach (Skill_LevelInfo row in DataModuleManger.localModelManager.GetSkill_LevelInfoModelInstance().GetAllElements())
         {
-            this.ir[row.ID / 100].dicLevelData[row.Level] = new SkillLevelInfoData(row);
+            this.dicData[row.ID / 100].dicLevelData[row.Level] = new SkillLevelInfoData(row);
         }
     }
 
     public SkillDataItem GetData(int id)
     {
-        this.ir.TryGetValue(id, out SkillDataItem item);
+        this.dicData.TryGetValue(id, out SkillDataItem item);
         return item;
     }
 }

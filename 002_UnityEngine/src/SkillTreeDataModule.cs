@@ -10,7 +10,7 @@ public class SkillTreeDataModule : DataModuleBase<SkillTreeDataModule, SkillTree
     {
         for (int i = 0; i < listData.Count; i++)
         {
-            this.ir[listData[i].DataTemp.ID] = listData[i];
+            this.dicData[listData[i].DataTemp.ID] = listData[i];
         }
     }
 
@@ -29,7 +29,7 @@ public class SkillTreeDataModule : DataModuleBase<SkillTreeDataModule, SkillTree
     /// </summary>
     public SkillTreeDataItem GetItemDataById(int id)
     {
-        this.ir.TryGetValue(id, out SkillTreeDataItem item);
+        this.dicData.TryGetValue(id, out SkillTreeDataItem item);
         return item;
     }
 

@@ -21,10 +21,10 @@ namespace Data
             //将数据加载到字段里面
             for (int i = 0; i < listData.Count; i++)
             {
-                // Later rows with a duplicate ID replace earlier ones in ir.
+                // Later rows with a duplicate ID replace earlier ones in dicData.
                 NewUserGuideDataItem temp = listData[i];
                 //读取数据
-                this.ir[temp.DataTemp.ID] = temp;
+                this.dicData[temp.DataTemp.ID] = temp;
             }
         }
 
@@ -36,8 +36,8 @@ namespace Data
         public NewUserGuideDataItem GetItemDataById(int id)
         {
             // Unknown ids give null rather than an exception.
-            if (this.ir.ContainsKey(id))
-                return this.ir[id];
+            if (this.dicData.ContainsKey(id))
+                return this.dicData[id];
             else
                 return null;
         }
@@ -56,7 +56,7 @@ namespace Data
         /// <returns></returns>
         public int GetCount()
         { 
-            return this.ir.Count;
+            return this.dicData.Count;
         }
     }
     /// <summary>

@@ -23,7 +23,7 @@ namespace Data
                 // Items are keyed by ID; a duplicate ID keeps the last row.
                 NewUserGuideListDataItem temp = listData[i];
                 //读取数据
-                this.ir[temp.DataTemp.ID] = temp;
+                this.dicData[temp.DataTemp.ID] = temp;
             }
         }
 
@@ -35,8 +35,8 @@ namespace Data
         public NewUserGuideListDataItem GetItemDataById(int id)
         {
             // Missing ids return null, so callers must null-check.
-            if (this.ir.ContainsKey(id))
-                return this.ir[id];
+            if (this.dicData.ContainsKey(id))
+                return this.dicData[id];
             else
                 return null;
         }
@@ -55,7 +55,7 @@ namespace Data
         /// <returns></returns>
         public int GetCount()
         { 
-            return this.ir.Count;
+            return this.dicData.Count;
         }
     }
     /// <summary>

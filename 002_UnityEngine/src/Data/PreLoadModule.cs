@@ -13,7 +13,7 @@ namespace Data
             for (int i = 0; i < listData.Count; i++)
             {
                 // Keyed by ID; a repeated ID overwrites the earlier row.
-                this.ir[listData[i].DataTemp.ID] = listData[i];
+                this.dicData[listData[i].DataTemp.ID] = listData[i];
             }
         }
     }
