@@ -322,7 +322,7 @@ public abstract class Actor : IActor
     public virtual void OnHit(Actor attacker,SkillTreeDataItem skill)
     {
         // Only active skills deal damage. Other skill types are ignored here.
-        if (skill.Type == SkillTreeType.Aciive)
+        if (skill.Type == SkillType.Attack)
         {
             // Skill damage is the attacker's Attack times SkillProperty, truncated to an int, and
             // then rolled again by the overload below.

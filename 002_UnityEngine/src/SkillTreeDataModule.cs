@@ -51,10 +51,3 @@ public class SkillTreeDataItem : DataItemBase<SkillTree_Item>
     }
 }
 
-/// <summary>
-/// Active skills, the only ones that deal damage, are the attack skills.
-/// </summary>
-public static class SkillTreeType
-{
-    public const SkillType Aciive = SkillType.Attack;
-}
