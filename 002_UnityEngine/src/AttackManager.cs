@@ -159,7 +159,6 @@ public class AttackManager : MonoBehaviour
 
     public void Hit(ActorComponent actor)
     {
-        _ = actorComponent.Actor.IsDie;
     }
 
     Vector3 v1,v2;
@@ -194,11 +193,11 @@ public class AttackManager : MonoBehaviour
             return;
         }
 
-        ActorComponent attacker = GetAttackTarget();
+        ActorComponent target = GetAttackTarget();
         //不在攻击范围内
-        if(attacker != null)
+        if(target != null)
         {
-            attacker.Actor.OnHit(actorComponent.Actor, actorComponent.Actor.Attack);
+            target.Actor.OnHit(actorComponent.Actor, actorComponent.Actor.Attack);
         }
     }
 
@@ -241,10 +240,10 @@ public class AttackManager : MonoBehaviour
                     {
                         case SkillType.Attack:
                             //临帖下载，因为已经又技能礼盒进行了判断，所以直接做伤害
-                            var attacker = GetAttackTarget();
-                            if (attacker != null)
+                            var target = GetAttackTarget();
+                            if (target != null)
                             {
-                                OnDamage(attacker.Actor, dataItem);
+                                OnDamage(target.Actor, dataItem);
                             }
                             break;
                         case SkillType.Assist:
@@ -263,13 +262,13 @@ public class AttackManager : MonoBehaviour
     /// </summary>
     private ActorComponent GetAttackTarget()
     {
-        ActorComponent attacker = null;
+        ActorComponent target = null;
         ActorType attackType = ActorType.Enemy;
         //自己是敌人
         if (actorComponent.ActorType == ActorType.Enemy)
         {
             attackType = ActorType.Player;
-            SingletonMono<GameManager>.Instance.ActorManager.GetNearestDistanceActor(transform, out attacker, actorComponent.Actor.AttackRange, actorComponent.Actor.AttackAngle, attackType, false, false);//自动甩面朝最近的敌人
+            SingletonMono<GameManager>.Instance.ActorManager.GetNearestDistanceActor(transform, out target, actorComponent.Actor.AttackRange, actorComponent.Actor.AttackAngle, attackType, false, false);//自动甩面朝最近的敌人
         }
         else if (actorComponent.ActorType == ActorType.Player)
         {
@@ -278,18 +277,18 @@ public class AttackManager : MonoBehaviour
             // target, even when another enemy could be hit.
             if (SingletonMono<GameManager>.Instance.NowSelectEnemy != null)
             {
-                attacker = SingletonMono<GameManager>.Instance.NowSelectEnemy;
-                if (!IsCanAttackActor(attacker))
+                target = SingletonMono<GameManager>.Instance.NowSelectEnemy;
+                if (!IsCanAttackActor(target))
                 {
-                    attacker = null;
+                    target = null;
                 }
             }
             else
             {
-                SingletonMono<GameManager>.Instance.ActorManager.GetNearestDistanceActor(transform, out attacker, actorComponent.Actor.AttackRange, actorComponent.Actor.AttackAngle, attackType, false, false);//自动甩面朝最近的敌人
+                SingletonMono<GameManager>.Instance.ActorManager.GetNearestDistanceActor(transform, out target, actorComponent.Actor.AttackRange, actorComponent.Actor.AttackAngle, attackType, false, false);//自动甩面朝最近的敌人
             }
         }
-        return attacker;
+        return target;
     }
 
     private void OnDamage(Actor target, SkillTreeDataItem skill)
