@@ -199,8 +199,6 @@ public class ActorComponent : MonoBehaviour
 
     private void SetMaterial()
     {
-        var mat = listOriginMat[0];
-
         _materialProperty = new MaterialPropertyBlock();
         _materialProperty.SetFloat("_DissolveAmount", 0);
         meshRenderer.SetPropertyBlock(_materialProperty);

@@ -129,7 +129,7 @@ public class ActorSpawnPoint : MonoBehaviour
         for (int i = 0; i < listActor.Count; i++)
         {
             // Type 1 marks a boss; only the first boss found is reported.
-            if (listActor[i].Actor.DataTemp.Type == 1)
+            if (listActor[i].Actor.DataTemp.Type == (int)EnemyType.BOSS)
             {
                 SingletonMono<GameManager>.Instance.SetEnterBossArea(listActor[i]);
                 break;
@@ -153,7 +153,7 @@ public class ActorSpawnPoint : MonoBehaviour
     {
         for (int i = 0; i < listActor.Count; i++)
         {
-            if (listActor[i].Actor.DataTemp.Type == 1)
+            if (listActor[i].Actor.DataTemp.Type == (int)EnemyType.BOSS)
             {
                 SingletonMono<GameManager>.Instance.SetEnterBossArea(null);
                 break;

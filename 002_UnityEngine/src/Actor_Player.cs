@@ -23,9 +23,7 @@ public class Actor_Player : Actor
         {
             if (!string.IsNullOrEmpty(splits[i]))
             {
-                int key = int.Parse(splits[i]);
-                int value = 1;
-                dicSkillLevel[key] = value;
+                dicSkillLevel[int.Parse(splits[i])] = 1;
             }
         }
 
@@ -151,7 +149,7 @@ public class Actor_Player : Actor
         }
 
         // Logged only for new skins, since duplicates return above.
-        SDKManager.LogEvent("UnlockSkin", skinId.ToString());
+        SDKManager.LogEvent(PointName.UnlockSkin, skinId.ToString());
         ListSkin.Add(skinId);
         ActionOnAddSkin?.Invoke(skinId);
     }

@@ -105,8 +105,7 @@ public class AnimalMovement : MonoBehaviour
         Ray ray = new Ray(pos, -transform.up);
         Debug.DrawRay(pos, -transform.up);
         RaycastHit raycastHit;
-        var pd = Physics.Raycast(ray, out raycastHit);
-        if (pd)
+        if (Physics.Raycast(ray, out raycastHit))
         {
             // Only a hit closer than 1 unit counts as ground; a farther surface under the ray
             // still returns false.

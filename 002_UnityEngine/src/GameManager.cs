@@ -91,7 +91,7 @@ public class GameManager : SingletonMono<GameManager>
         //第一次加载场景
         await UIManager.getInstance.Open<UIStartVoew>();
 
-        SDKManager.LogEvent("EnterGame");
+        SDKManager.LogEvent(PointName.EnterGame);
     }
     
 
@@ -158,7 +158,7 @@ public class GameManager : SingletonMono<GameManager>
     {
         // Empty or unreadable saved JSON falls back to a new GameTaskManager, so a corrupt save
         // resets task progress rather than stopping the load. Init runs in both cases.
-        string taskInfo = PlayerPrefsTools.GetData("GameTaskJson");
+        string taskInfo = PlayerPrefsTools.GetData(PlayerPrefsKey.GameTaskJson);
         if (string.IsNullOrEmpty(taskInfo))
         {
             GameTaskManager=new GameTaskManager();
@@ -181,7 +181,7 @@ public class GameManager : SingletonMono<GameManager>
     {
         // Same rule as the task data: missing or corrupt JSON yields a fresh GameData, dropping
         // the old progress without any error.
-        string DataJson = PlayerPrefsTools.GetData("GameDataJson");
+        string DataJson = PlayerPrefsTools.GetData(PlayerPrefsKey.GameDataJson);
         if (string.IsNullOrEmpty(DataJson))
         {
             GameData = new GameData();
@@ -263,7 +263,7 @@ public class GameManager : SingletonMono<GameManager>
     public async void GoToHome()
     {
         SaveData();
-        SDKManager.LogEvent("EnterHome");
+        SDKManager.LogEvent(PointName.EnterHome);
         //禁用部分功能
         SingletonMono<GameManager>.Instance.HidePlayer();
         

@@ -29,9 +29,8 @@ public class LanguageDataModule : DataModuleBase<LanguageDataModule, Language_It
         {
             // The wrapper casts EnumIndex to LanguageType once, here, so callers read the enum
             // without repeating the cast.
-            LanguageDataConfig dataItem = new LanguageDataConfig(listCongfigModel[i]);
             //获取数据
-            dicDataConfig[listCongfigModel[i].ID] = dataItem;
+            dicDataConfig[listCongfigModel[i].ID] = new LanguageDataConfig(listCongfigModel[i]);
         }
     }
 

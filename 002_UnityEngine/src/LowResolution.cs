@@ -149,11 +149,11 @@ public class LowResolution : MonoBehaviour
     {
         if (isShowFPS)
         {
-            GUIStyle bb = new GUIStyle();
-            bb.normal.textColor = Color.red;
-            bb.fixedWidth = 10;
-            bb.fixedHeight = 10;
-            GUILayout.Label(string.Format("fps:{0}", mLastFps), bb);
+            GUIStyle style = new GUIStyle();
+            style.normal.textColor = Color.red;
+            style.fixedWidth = 10;
+            style.fixedHeight = 10;
+            GUILayout.Label(string.Format("fps:{0}", mLastFps), style);
         }
     }
 

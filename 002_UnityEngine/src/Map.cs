@@ -104,7 +104,7 @@ public class Map : MonoBehaviour
         RaycastHit hit;
         // The ground point under the centre at start is the anchor for the pan limits. If the ray
         // misses, it stays at the zero vector.
-        if (Physics.Raycast(_ray, out hit, 2147483647, LayerMask.GetMask("MapCollider")))
+        if (Physics.Raycast(_ray, out hit, int.MaxValue, LayerMask.GetMask("MapCollider")))
         {
             posRayStart = hit.point;
         }
@@ -183,7 +183,7 @@ public class Map : MonoBehaviour
         {
             _ray = myCamera.ScreenPointToRay(posCameraHalf);
             RaycastHit hit;
-            if (Physics.Raycast(_ray, out hit, 2147483647, LayerMask.GetMask("MapCollider")))
+            if (Physics.Raycast(_ray, out hit, int.MaxValue, LayerMask.GetMask("MapCollider")))
             {
                 offsetY += moveY;
 
@@ -213,7 +213,7 @@ public class Map : MonoBehaviour
         {
             _ray = myCamera.ScreenPointToRay(posCameraHalf);
             RaycastHit hit;
-            if (Physics.Raycast(_ray, out hit, 2147483647, LayerMask.GetMask("MapCollider")))
+            if (Physics.Raycast(_ray, out hit, int.MaxValue, LayerMask.GetMask("MapCollider")))
             {
                 // Yaw turns around world up through the centred ground point, so that point stays
                 // in view.
@@ -255,7 +255,7 @@ public class Map : MonoBehaviour
         {
             _ray = myCamera.ScreenPointToRay(posCameraHalf);
             RaycastHit hit;
-            if (Physics.Raycast(_ray, out hit, 2147483647, LayerMask.GetMask("MapCollider")))
+            if (Physics.Raycast(_ray, out hit, int.MaxValue, LayerMask.GetMask("MapCollider")))
             {
                 // The camera shifts by the gap between the target and the current centre ground
                 // point, so the target ends up in the centre.
@@ -269,9 +269,9 @@ public class Map : MonoBehaviour
                 isMoveTo = true;
                 // Both tweens share moveTime and finish together, so only the x tween's completion
                 // clears the flag.
-                Tween isX= DOTween.To(() => startV.x, x => tempMoveToX = x, tempPointX, moveTime);
+                Tween tweenX= DOTween.To(() => startV.x, x => tempMoveToX = x, tempPointX, moveTime);
                 DOTween.To(() => startV.z, y => tempMoveToY = y, tempPointY, moveTime);
-                isX.onComplete += () =>
+                tweenX.onComplete += () =>
                 {
                     isMoveTo = false;
                 };

@@ -32,8 +32,7 @@ public class PopupBoxManager : SingleBase<PopupBoxManager>
         if (!isInit)
         {
             isInit = true;
-            PopupBoxRoot root = await UIManager.getInstance.Open<PopupBoxRoot>();
-            PopupBoxManager.getInstance._popupBoxRoot = root;
+            PopupBoxManager.getInstance._popupBoxRoot = await UIManager.getInstance.Open<PopupBoxRoot>();
             PopupBoxManager.getInstance._popupBoxRoot.transform.SetAsLastSibling();
             PopupBoxManager.getInstance.ShowPopupBox();
             isInit = false;
@@ -47,8 +46,7 @@ public class PopupBoxManager : SingleBase<PopupBoxManager>
     public static async void ShowTip(string text)
     {
         // Tips skip the queue. Each call raises the root and restarts the tip.
-        PopupBoxRoot root = await UIManager.getInstance.Open<PopupBoxRoot>();
-        PopupBoxManager.getInstance._popupBoxRoot = root;
+        PopupBoxManager.getInstance._popupBoxRoot = await UIManager.getInstance.Open<PopupBoxRoot>();
         PopupBoxManager.getInstance._popupBoxRoot.transform.SetAsLastSibling();
         PopupBoxManager.getInstance.ShowTips(text);
     }

@@ -21,7 +21,7 @@ public class RedPointManager
 
         listShopData = DataModuleManger.GetDataModule<ShopDataModule>().GetAll();
         listSkillData = DataModuleManger.GetDataModule<SkillDataModule>().GetDataAll();
-        listBookDataData = DataModuleManger.GetDataModule<HandBookDataModule>().GetListByType(5);
+        listBookDataData = DataModuleManger.GetDataModule<HandBookDataModule>().GetListByType((int)GameItemType.Enemy);
 
         // Computes every flag once at start-up so the initial state is correct before any event
         // fires.
@@ -117,7 +117,7 @@ public class RedPointManager
         bool has = false;
         foreach (var item in listShopData)
         {
-            if (item.DataTemp.CostType != 1)
+            if (item.DataTemp.CostType != (int)GameItemType.Gold)
                 continue;
             if (mGold < item.DataTemp.CostNum)
                 continue;
@@ -209,7 +209,7 @@ public class RedPointManager
         {
             foreach (var task in book.listTaskData)
             {
-                if (!SingletonMono<GameManager>.Instance.GameData.HasHandBookTask(book.DataTemp.ID, task.index) && (task.Achievement == 0 ? SingletonMono<GameManager>.Instance.GameData.GetKillEnemyNum(book.DataTemp.ItemID) : SingletonMono<GameManager>.Instance.GameData.GetEatEnemyNum(book.DataTemp.ItemID)) >= task.AchievementNum)
+                if (!SingletonMono<GameManager>.Instance.GameData.HasHandBookTask(book.DataTemp.ID, task.index) && (task.Achievement == (int)AchievementType.Kill ? SingletonMono<GameManager>.Instance.GameData.GetKillEnemyNum(book.DataTemp.ItemID) : SingletonMono<GameManager>.Instance.GameData.GetEatEnemyNum(book.DataTemp.ItemID)) >= task.AchievementNum)
                 {
                     has = true;
                     // This break leaves only the inner loop, so the outer loop keeps scanning the
@@ -237,7 +237,7 @@ public class RedPointManager
         {
             foreach (var task in book.listTaskData)
             {
-                if (!SingletonMono<GameManager>.Instance.GameData.HasHandBookTask(book.DataTemp.ID, task.index) && (task.Achievement == 0 ? SingletonMono<GameManager>.Instance.GameData.GetKillEnemyNum(book.DataTemp.ItemID) : SingletonMono<GameManager>.Instance.GameData.GetEatEnemyNum(book.DataTemp.ItemID)) >= task.AchievementNum)
+                if (!SingletonMono<GameManager>.Instance.GameData.HasHandBookTask(book.DataTemp.ID, task.index) && (task.Achievement == (int)AchievementType.Kill ? SingletonMono<GameManager>.Instance.GameData.GetKillEnemyNum(book.DataTemp.ItemID) : SingletonMono<GameManager>.Instance.GameData.GetEatEnemyNum(book.DataTemp.ItemID)) >= task.AchievementNum)
                 {
                     has = true;
                     break;

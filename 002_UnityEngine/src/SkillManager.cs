@@ -61,7 +61,7 @@ public class SkillManager
         bool result = false;
         if (ContainsSkill(mId))
         {
-            SDKManager.LogEvent("EquipSkill", mId.ToString());
+            SDKManager.LogEvent(PointName.EquipSkill, mId.ToString());
             int oldSlot = -1;
             foreach (var item in slotEquip)
             {
@@ -76,10 +76,8 @@ public class SkillManager
                 slotEquip[oldSlot] = -1;
                 ActionOnEquipSlotChanged?.Invoke(oldSlot, -1);
             }
-            int oldID = -1;
-            // A slot missing from the map gives 0 from TryGetValue, not the -1 set just before the
-            // call.
-            slotEquip.TryGetValue(slotIndex, out oldID);
+            // A slot missing from the map gives 0 from TryGetValue.
+            slotEquip.TryGetValue(slotIndex, out int oldID);
             // Returns false when the slot already held this skill, though the skill still moved
             // out of its old slot.
             if (oldID != mId)
@@ -93,8 +91,7 @@ public class SkillManager
     }
     public void UnEquipSlot(int slotIndex)
     {
-        int oldID = -1;
-        slotEquip.TryGetValue(slotIndex, out oldID);
+        slotEquip.TryGetValue(slotIndex, out int oldID);
         if (oldID != -1)
         {
             slotEquip[slotIndex] = -1;
@@ -121,7 +118,7 @@ public class SkillManager
         if (!haveSkill.Contains(mId))
         {
             haveSkill.Add(mId);
-            SDKManager.LogEvent("UnlockSkill", mId.ToString());
+            SDKManager.LogEvent(PointName.UnlockSkill, mId.ToString());
             ActionOnAddSkill?.Invoke(mId);
             return true;
         }
@@ -194,8 +191,7 @@ public class SkillManager
     public SkillTreeDataItem GetSkillDataItemBySlot(int slotIndex)
     {
         SkillTreeDataItem result = null;
-        int skillId = -1;
-        slotEquip.TryGetValue(slotIndex, out skillId);
+        slotEquip.TryGetValue(slotIndex, out int skillId);
         if (skillId != -1)
         {
             result = GetSkillDataItem(skillId);
@@ -329,7 +325,6 @@ public class SkillManager
     }
     public void SaveData()
     {
-        string serializeObject = JsonConvert.SerializeObject(this);
-        PlayerPrefs.SetString("SkillManager", serializeObject);
+        PlayerPrefs.SetString("SkillManager", JsonConvert.SerializeObject(this));
     }
 }

@@ -54,7 +54,7 @@ public class SoundManager : SingleBase<SoundManager>
                 PlaySound(SoundName.BGM, true);
             }
 
-            PlayerPrefs.SetInt("SoundKey", value ? 1 : 0);
+            PlayerPrefs.SetInt(PlayerPrefsKey.SoundKey, value ? 1 : 0);
 
             ActionOnSoundChanged?.Invoke(value);
         }
@@ -67,7 +67,7 @@ public class SoundManager : SingleBase<SoundManager>
         set
         {
             isVibrate = value;
-            PlayerPrefs.SetInt("VibrateKey", value ? 1 : 0);
+            PlayerPrefs.SetInt(PlayerPrefsKey.VibrateKey, value ? 1 : 0);
         }
     }
 
@@ -108,8 +108,8 @@ public class SoundManager : SingleBase<SoundManager>
     {
         // Fields are set directly, so loading writes nothing back to PlayerPrefs, raises no events
         // and starts no music. Missing keys default to on and full volume (1).
-        isSound = PlayerPrefs.GetInt("SoundKey", 1) == 1 ? true : false;
-        isVibrate = PlayerPrefs.GetInt("VibrateKey", 1) == 1 ? true : false;
+        isSound = PlayerPrefs.GetInt(PlayerPrefsKey.SoundKey, 1) == 1 ? true : false;
+        isVibrate = PlayerPrefs.GetInt(PlayerPrefsKey.VibrateKey, 1) == 1 ? true : false;
         volumMusic = PlayerPrefs.GetFloat("volumMusic", 1);
         volumSound = PlayerPrefs.GetFloat("volumSound", 1);
     }

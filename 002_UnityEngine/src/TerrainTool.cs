@@ -19,7 +19,7 @@ public class TerrainTool : MonoBehaviour
             {
                 treeInstance = treeInstances[i];
                 // Each instance's prototypeIndex selects which prototype prefab to spawn.
-                GameObject go = Instantiate(treePrototype[treeInstance.prototypeIndex].prefab, transform) as GameObject;
+                GameObject go = Instantiate(treePrototype[treeInstance.prototypeIndex].prefab, transform);
                 Transform tran = go.GetComponent<Transform>();
                 // Tree positions are stored as 0..1 fractions of the terrain, so they are scaled
                 // by its size. For example, x 0.25 on a 1000-wide terrain gives 250. Only the

@@ -134,7 +134,7 @@ public class UIActorSkinView: UIBase
         base.Open(values);
         ListSkin.UpdateData(listSkinData);
         picAnimal.LoadShow(SingletonMono<GameManager>.Instance.Player.Actor.DataTemp);
-        SDKManager.LogEvent("EnterSkinView", "AIgici region : 0", false, -1);
+        SDKManager.LogEvent(PointName.EnterSkinView, "AIgici region : 0", false, -1);
     }
 
     private void ListSkinOnOnActionSelectionChanged(int index, ActorSkinDataItem data)

@@ -144,7 +144,7 @@ public class UIBtnSkillSlot : UIBase
             lblInfo.gameObject.SetActive(true);
             lblInfo.text = $"{GameConfig.SkillSlotOpenCondition[slotId]}级";
             var atlas = await ResourcesManager.GetSpriteAtlas("UISkillIcon");
-            picSkillIcon.sprite = atlas.GetSprite("UI_JNENG_suo_01");
+            picSkillIcon.sprite = atlas.GetSprite(GameConfig.SpriteSkillLockName);
             picDi.enabled = false;
             picDiLock.gameObject.SetActive(true);
         }

@@ -427,8 +427,7 @@ public class UIGamePlayView : UIBase
             eatSelectEnemy = obj;
         }
 
-        var flag = obj != null;
-        btnEat.gameObject.SetActive(flag);
+        btnEat.gameObject.SetActive(obj != null);
         EatSelectEnemyOnActionOnEatCountChangeEvent(obj);
     }
 

@@ -39,9 +39,7 @@ public class UIHandBookView : UIBase
         // UIItemHandBookTask2.
         for (int i = 0; i < 3; i++)
         {
-            UIItemHandBookTask item = GetChildElement<UIItemHandBookTask>(string.Format("UIItemHandBookTask{0}", i));
-
-            listTask.Add(item);
+            listTask.Add(GetChildElement<UIItemHandBookTask>(string.Format("UIItemHandBookTask{0}", i)));
         }
 
         togEnemy.onValueChanged.AddListener(OnTogEnemyChanged);
@@ -68,7 +66,7 @@ public class UIHandBookView : UIBase
     protected override void Open(params object[] values)
     {
         base.Open(values);
-        SDKManager.LogEvent("EnterHandBookView", "", false, -1);
+        SDKManager.LogEvent(PointName.EnterHandBookView, "", false, -1);
 
         // Setting isOn raises no change event when the toggle is already on, so the enemy list is
         // pushed directly as well.
@@ -174,7 +172,7 @@ public class UIHandBookView : UIBase
     {
         // Pairs entries into arrays of two, one array per scroll row. For example, 5 entries give
         // rows [0,1], [2,3], [4,null], and the last slot of an odd count stays null.
-        var temp = DataModuleManger.GetDataModule<HandBookDataModule>().GetListByType(5);
+        var temp = DataModuleManger.GetDataModule<HandBookDataModule>().GetListByType((int)GameItemType.Enemy);
 
 
         HandBookDataItem[] items = new HandBookDataItem[2];
@@ -198,7 +196,7 @@ public class UIHandBookView : UIBase
             listDataEnemy.Add(items);
         }
 
-        var temp2 = DataModuleManger.GetDataModule<HandBookDataModule>().GetListByType(4);
+        var temp2 = DataModuleManger.GetDataModule<HandBookDataModule>().GetListByType((int)GameItemType.ItemAccessories);
 
         items = new HandBookDataItem[2];
         index = 0;

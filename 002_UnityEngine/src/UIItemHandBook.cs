@@ -87,11 +87,11 @@ public class UIItemHandBook : UIBase
         if (data.ItemType == GameItemType.Enemy)
         {
             var atlas = await ResourcesManager.GetSpriteAtlas("UIAtlas");
-            picIcon.sprite = atlas.GetSprite($"UI_TC_tujian_09");
+            picIcon.sprite = atlas.GetSprite("UI_TC_tujian_09");
         }else if (data.ItemType == GameItemType.ItemAccessories)
         {
             var atlas = await ResourcesManager.GetSpriteAtlas("UIAtlas");
-            picIcon.sprite = atlas.GetSprite($"UI_TJ_tj_015");
+            picIcon.sprite = atlas.GetSprite("UI_TJ_tj_015");
         }
     }
 
@@ -132,7 +132,7 @@ public class UIItemHandBook : UIBase
         // or eat count for this ItemID reaches.
         foreach (var item in itemData.listTaskData)
         {
-            if (!SingletonMono<GameManager>.Instance.GameData.HasHandBookTask(data.DataTemp.ID, item.index) && (item.Achievement == 0 ? SingletonMono<GameManager>.Instance.GameData.GetKillEnemyNum(data.DataTemp.ItemID) : SingletonMono<GameManager>.Instance.GameData.GetEatEnemyNum(data.DataTemp.ItemID)) >= item.AchievementNum )
+            if (!SingletonMono<GameManager>.Instance.GameData.HasHandBookTask(data.DataTemp.ID, item.index) && (item.Achievement == (int)AchievementType.Kill ? SingletonMono<GameManager>.Instance.GameData.GetKillEnemyNum(data.DataTemp.ItemID) : SingletonMono<GameManager>.Instance.GameData.GetEatEnemyNum(data.DataTemp.ItemID)) >= item.AchievementNum )
             {
                 hasCanAchment = true ;
                 break;

@@ -75,10 +75,10 @@ public class UIItemHandBookTask : UIBase
             int killNum = 0;
             // Achievement 0 counts kills and 1 counts eaten enemies. Any other value leaves the
             // progress at 0.
-            if (taskData.Achievement == 0)
+            if (taskData.Achievement == (int)AchievementType.Kill)
             {
                 killNum = SingletonMono<GameManager>.Instance.GameData.GetKillEnemyNum(id);
-            }else if (taskData.Achievement == 1)
+            }else if (taskData.Achievement == (int)AchievementType.Eat)
             {
                 killNum = SingletonMono<GameManager>.Instance.GameData.GetEatEnemyNum(id);
             }
@@ -111,10 +111,10 @@ public class UIItemHandBookTask : UIBase
 
             // Reward 5 names the unlocked item. Reward 4 leaves the label text from the previous
             // use. Other rewards show the item name and the amount.
-            if (taskData.AchievementReward == 5)
+            if (taskData.AchievementReward == (int)GameItemType.Enemy)
             {
                 lblTaskReward.text = $"家园解锁{GameData.GetGameItemName((GameItemType)taskData.AchievementReward,taskData.AchievementId)}";
-            }else if (taskData.AchievementReward == 4)
+            }else if (taskData.AchievementReward == (int)GameItemType.ItemAccessories)
             {
                 
             }

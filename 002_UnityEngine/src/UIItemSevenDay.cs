@@ -78,7 +78,7 @@ public class UIItemSevenDay : UIBase
             SingletonMono<GameManager>.Instance.GameData.listSevenDayCanGet.Remove(data.ID);
             Refresh(data);
             ActionOnDayClick?.Invoke(data);
-            SDKManager.LogEvent("SignSuccess",data.ID.ToString(), false, -1);
+            SDKManager.LogEvent(PointName.SignSuccess,data.ID.ToString(), false, -1);
         }
     }
 }

@@ -74,14 +74,13 @@ public class UIItemShop : FancyScrollRectCell<ShopDataItem, FancyScrollRectConte
 
                 foreach (var item in dictionary)
                 {
-                    GameItemType gameItemType = (GameItemType) item.Key;
-                    switch (gameItemType)
+                    switch ((GameItemType)item.Key)
                     {
                         case GameItemType.ItemAccessories:
-                            SDKManager.LogEvent("BuyAccessories",item.Value.Item2.ToString(), false, -1);
+                            SDKManager.LogEvent(PointName.BuyAccessories,item.Value.Item2.ToString(), false, -1);
                             break;
                         case GameItemType.Skin:
-                            SDKManager.LogEvent("BuySkin",item.Value.Item2.ToString(), false, -1);
+                            SDKManager.LogEvent(PointName.BuySkin,item.Value.Item2.ToString(), false, -1);
                             break;
                     }
 
@@ -109,8 +108,7 @@ public class UIItemShop : FancyScrollRectCell<ShopDataItem, FancyScrollRectConte
         {
             // Only accessories and skins set canBuy. Any other type keeps the value from this
             // cell's previous item.
-            GameItemType itemType = (GameItemType)data.DataTemp.ItemType;
-            switch (itemType)
+            switch ((GameItemType)data.DataTemp.ItemType)
             {
                 case GameItemType.ItemAccessories:
                     var dataItem = DataModuleManger.GetDataModule<AccessoriesDataModule>().GetData(data.DataTemp.ItemID);

@@ -105,7 +105,7 @@ public class UIItemTask : UIBase
             if (taskCurrentValue >= taskTargetValue)
             {
                 // Type 1 is shown with a BOSS prefix.
-                if (data.Type == 1)
+                if (data.Type == (int)EnemyType.BOSS)
                 {
                     txtItemInfo.text = $"BOSS {data.Name} {taskTargetValue}/{taskTargetValue}";
                 }
@@ -118,7 +118,7 @@ public class UIItemTask : UIBase
             }
             else
             {
-                if (data.Type == 1)
+                if (data.Type == (int)EnemyType.BOSS)
                 {
                     txtItemInfo.text = $"击杀BOSS {data.Name} {taskCurrentValue}/{taskTargetValue}";
                 }

@@ -120,7 +120,7 @@ public class UIMapView : UIBase, IPointerDownHandler, IPointerUpHandler, IDragHa
     {
         // The change since the previous drag event, not since the press, because posStart moves
         // forward every event. Rotation uses pixels/10 and panning uses -pixels/3.
-        offsetPos = (Vector3)(eventData.position - posStart);
+        offsetPos = eventData.position - posStart;
 
         if (isRotate)
         {

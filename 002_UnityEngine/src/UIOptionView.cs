@@ -134,6 +134,6 @@ public class UIOptionView : UIBase
 		// OnSnapVibratePageChanged.
 		snapVibrate.ChangePage(SingleBase<SoundManager>.getInstance.IsVibrate ? 1 : 0);
 
-		SDKManager.LogEvent("EnterSettingView", "", false, -1);
+		SDKManager.LogEvent(PointName.EnterSettingView, "", false, -1);
 	}
 }

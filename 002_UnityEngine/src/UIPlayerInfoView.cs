@@ -181,8 +181,8 @@ public class UIPlayerInfoView : UIBase
         if (isSelect)
         {
             picBg.gameObject.SetActive(true);
-            var temp = await UIManager.getInstance.Open<UISkillView>();
-            openView = temp;
+            var skillView = await UIManager.getInstance.Open<UISkillView>();
+            openView = skillView;
             picBg.gameObject.SetActive(false);
             transform.SetAsLastSibling();
             // Checked after the await, so the flag is cleared only once the view exists; a quick
@@ -190,7 +190,7 @@ public class UIPlayerInfoView : UIBase
             if (isFirstOpenSkill)
             {
                 isFirstOpenSkill = false;
-                temp.PlayAnimations();
+                skillView.PlayAnimations();
             }
         }
         else
@@ -290,8 +290,8 @@ public class UIPlayerInfoView : UIBase
 
     public async void RefreshView()
     {
-        var last = await ResourcesManager.GetSpriteAtlas("UIAtlas");
-        picHead.sprite = last.GetSprite(GameManager.Instance.Player.Actor.DataTemp.Icon);
+        var atlas = await ResourcesManager.GetSpriteAtlas("UIAtlas");
+        picHead.sprite = atlas.GetSprite(GameManager.Instance.Player.Actor.DataTemp.Icon);
         lblLevel.text = string.Format($"等级 {GameManager.Instance.Player.Actor.Level}");
         // Bar fill is current exp over the level-up exp stored at index Level, e.g. 30 / 120 gives
         // 0.25. Level must be a valid index into listActorData.
@@ -335,10 +335,10 @@ public class UIPlayerInfoView : UIBase
             return;
         }
         // 统计
-        SDKManager.LogEvent("PackageEnter");
-        Action giftAction = () => { SDKManager.LogEvent("PackageSuccess"); };
+        SDKManager.LogEvent(PointName.PackageEnter);
+        Action giftAction = () => { SDKManager.LogEvent(PointName.PackageSuccess); };
         // The atlas is loaded before either popup because both show the same gift icon.
-        var last = await ResourcesManager.GetSpriteAtlas("UIAtlas");
+        var atlas = await ResourcesManager.GetSpriteAtlas("UIAtlas");
         if (numGift == 0)
         {
             PopupBoxManager.Show(new PopupBoxData()
@@ -346,7 +346,7 @@ public class UIPlayerInfoView : UIBase
                 PopupBoxType = PopupBoxType.Yes,
                 title = "礼包",
                 num = 1000,
-                icon = last.GetSprite("UI_MR_qiandao_05"),
+                icon = atlas.GetSprite("UI_MR_qiandao_05"),
                 info = "一大包钱币",
                 btnYesText = "领取",
                 btnYesEvent = () =>
@@ -368,7 +368,7 @@ public class UIPlayerInfoView : UIBase
             PopupBoxType = PopupBoxType.YesOrNo,
             title = "礼包",
             num = 1000,
-            icon = last.GetSprite("UI_MR_qiandao_05"),
+            icon = atlas.GetSprite("UI_MR_qiandao_05"),
             info = "一大包钱币",
             btnNoText = "不了，谢谢",
             btnYesText = "免费获取",

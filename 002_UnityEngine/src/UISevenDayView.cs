@@ -42,7 +42,7 @@ public class UISevenDayView : UIBase
     {
         base.Open(values);
 
-        SDKManager.LogEvent("EnterSign");
+        SDKManager.LogEvent(PointName.EnterSign);
         Anlyze();
 
         RefreshUI();

@@ -40,7 +40,7 @@ public class UIShopView : UIBase
     protected override void Open(params object[] values)
     {
         base.Open(values);
-        SDKManager.LogEvent("EnterShopView");
+        SDKManager.LogEvent(PointName.EnterShopView);
         // Setting isOn fires no event if accessories is already on, so the list is filled
         // explicitly.
         togAccessories.isOn = true;

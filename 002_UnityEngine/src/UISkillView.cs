@@ -87,7 +87,7 @@ public class UISkillView : UIBase
     {
         if (isSelect)
         {
-            SDKManager.LogEvent("EnterSkillView");
+            SDKManager.LogEvent(PointName.EnterSkillView);
         }
         GroupSkillView.Show(isSelect);
     }
@@ -96,7 +96,7 @@ public class UISkillView : UIBase
     {
         if (isSelect)
         {
-            SDKManager.LogEvent("EnterAttributeView");
+            SDKManager.LogEvent(PointName.EnterAttributeView);
         }
         GroupAttributeView.gameObject.SetActive(isSelect);
     }
@@ -111,10 +111,10 @@ public class UISkillView : UIBase
         
         // If the player info screen exists but is hidden, this view closes again right after
         // opening.
-        var temp = UIManager.getInstance.GetView<UIPlayerInfoView>();
-        if (temp != null)
+        var playerInfoView = UIManager.getInstance.GetView<UIPlayerInfoView>();
+        if (playerInfoView != null)
         {
-            if (!temp.gameObject.activeSelf)
+            if (!playerInfoView.gameObject.activeSelf)
             {
                 Close();
             }
