@@ -6,5 +6,4 @@ public enum EatingState
     Eating,
     Complete,
     Fail,
-    Work = Eating,
 }

@@ -647,11 +647,11 @@ public class UIGamePlayView : UIBase
     }
 
     /// <summary>
-    /// Only the Work state moves the bar; other states leave it for the count handler to reset.
+    /// Only the Eating state moves the bar; other states leave it for the count handler to reset.
     /// </summary>
     private void OnEatCallBack(EatingState eatingState, float p)
     {
-        if (eatingState == EatingState.Work)
+        if (eatingState == EatingState.Eating)
         {
             picEatSlider.fillAmount = p;
         }
