@@ -494,7 +494,7 @@ public class ActorComponent : MonoBehaviour
     /// </summary>
     private async void OnActionOnDieEvent()
     {
-        SingletonMono<GameManager>.Instance.GameData.OnDeserializable();
+        SingletonMono<GameManager>.Instance.GameData.OnSerializable();
         ActionOnDieEvent?.Invoke(this);
         AnimationManager.DeathAni();
         SingletonMono<GameManager>.Instance.ActorManager.UnRegister(this);

@@ -241,13 +241,13 @@ public class GameData
     {
         yield return GameConfig.WaitForEndOfFrame;
         isSaving = false;
-        OnDeserializable();
+        OnSerializable();
     }
 
     /// <summary>
-    /// Saves (the name is the callers'): this data to "GameDataJson", the player's actor to "ActorDataJson".
+    /// Saves this data to "GameDataJson", the player's actor to "ActorDataJson".
     /// </summary>
-    public void OnDeserializable()
+    public void OnSerializable()
     {
         PlayerPrefsTools.SetData(PlayerPrefsKey.GameDataJson, JsonConvert.SerializeObject(this));
         var player = SingletonMono<GameManager>.Instance.Player;

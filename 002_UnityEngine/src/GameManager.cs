@@ -98,9 +98,7 @@ public class GameManager : SingletonMono<GameManager>
 
     public void SaveData()
     {
-        // The name is used as it stands; this is the call through which GameData persists itself,
-        // alongside the other managers below.
-        GameData?.OnDeserializable();
+        GameData?.OnSerializable();
         SkillManager?.SaveData();
         GuideManager?.SaveData();
         GameTaskManager?.OnSerializable();

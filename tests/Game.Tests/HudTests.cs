@@ -184,7 +184,7 @@ public class HudTests : GameTest
         data.AddNumGift();
         data.UnlockFunction(2);
         PlayerActor.OnAddExp(20, AddExpType.Reward);
-        data.OnDeserializable();
+        data.OnSerializable();
         var back = JsonConvert.DeserializeObject<GameData>(PlayerPrefsTools.GetData("GameDataJson"));
         Assert.Equal((30, 2, 1), (back.Gold, back.SkillPoint, back.GetNumGift()));
         Assert.True(back.ContainsItemAccessories(3) && back.HasHandBookTask(101, 1) && back.IsFunctionUnlock(2));
