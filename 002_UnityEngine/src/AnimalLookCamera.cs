@@ -20,8 +20,8 @@ public class AnimalLookCamera : MonoBehaviour
         {
 
             var player = GameManager.Instance.Player.Actor as Actor_Player;
-            var itemDataModule = DataModuleManger.GetDataModule<ActorSkinDataModule>();
-            var skinData = itemDataModule.GetData(actorDataItem.ID, player.GetEquipSkinId);
+            var skinDataModule = DataModuleManger.GetDataModule<ActorSkinDataModule>();
+            var skinData = skinDataModule.GetData(actorDataItem.ID, player.GetEquipSkinId);
             if (skinData != null)
             {
                 ChangSkin(skinData.DataTemp.TextureName);

@@ -140,9 +140,9 @@ public class GameManager : SingletonMono<GameManager>
             GuideManager=global::GuideManager.InitData();
             GameManager.Instance.InitGameTask();
             
-            var view1= await UIManager.getInstance.Open<UIGamePlayView>();
+            var gamePlayView= await UIManager.getInstance.Open<UIGamePlayView>();
             //摇杆
-            view1.Input = GameManager.Instance.Player.GetComponent<FGroundFitter_Input>();
+            gamePlayView.Input = GameManager.Instance.Player.GetComponent<FGroundFitter_Input>();
             RenderSettings.fog = true;
 
         },
@@ -357,10 +357,10 @@ public class GameManager : SingletonMono<GameManager>
 
     #region  BOSS 区域
     public event Action<ActorComponent> ActionOnEnterBossAreaChanged;
-    public void SetEnterBossArea(ActorComponent tranEnemy)
+    public void SetEnterBossArea(ActorComponent enemy)
     {
        
-        ActionOnEnterBossAreaChanged?.Invoke(tranEnemy);
+        ActionOnEnterBossAreaChanged?.Invoke(enemy);
     }
     #endregion
     
@@ -377,9 +377,9 @@ public class GameManager : SingletonMono<GameManager>
             get { return nowSelectEnemy; }
         }
 
-        public void SetSelectEnemy(ActorComponent tranEnemy)
+        public void SetSelectEnemy(ActorComponent enemy)
         {
-            nowSelectEnemy = tranEnemy;
+            nowSelectEnemy = enemy;
             if (nowSelectEnemy != null)
             {
                 tranSelectDecal.gameObject.SetActive(true);

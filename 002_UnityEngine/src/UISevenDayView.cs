@@ -59,11 +59,11 @@ public class UISevenDayView : UIBase
 
     private void RefreshUI()
     {
-        var modelInstance = DataModuleManger.localModelManager.GetSign_ItemModelInstance().GetAllElements();
+        var listSignItem = DataModuleManger.localModelManager.GetSign_ItemModelInstance().GetAllElements();
         // Assumes the sign-in table has at least seven rows, matched by index to the slots.
         for (int i = 0; i < 7; i++)
         {
-            listBtnDay[i].Refresh(modelInstance[i]);
+            listBtnDay[i].Refresh(listSignItem[i]);
             // This runs on every Open; removing first keeps one handler per slot.
             listBtnDay[i].ActionOnDayClick -= OnActionOnDayClick;
             listBtnDay[i].ActionOnDayClick += OnActionOnDayClick;
