@@ -30,6 +30,7 @@ public abstract class GameTest : IDisposable
     protected void Boot()
     {
         ResetStatics();
+        UnityEngine.Random.InitState(1);
         Host.Boot(Resources, SaveFolder);
     }
 

@@ -213,5 +213,6 @@ namespace UnityEngine
         // Max is exclusive for ints, as in Unity; for an empty range the min comes back.
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
+        public static void InitState(int seed) => rng = new System.Random(seed);
     }
 }
